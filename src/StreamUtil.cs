@@ -1,0 +1,285 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Text;
+
+namespace RTRSP2
+{
+    public class StreamUtil : Stream
+    {
+        private Stream stream;
+        public StreamUtil(Stream stream)
+        {
+            this.stream = stream;
+        }
+        public StreamUtil()
+        {
+
+        }
+        public byte lese_byte()
+        {
+            byte[] b = new byte[1];
+            this.stream.Read(b, 0, 1);
+            byte i = b[0];
+            return i;
+        }
+        public Int16 lese_int16()
+        {
+            byte[] b = new byte[2];
+            this.stream.Read(b, 0, 2);
+            Int16[] i = new Int16[1];
+            Buffer.BlockCopy(b, 0, i, 0, 2);
+            Int16 int16 = i[0];
+            return int16;
+        }
+        public void schreibe_int16(Int16 i)
+        {
+            Int16[] int16 = new Int16[1];
+            byte[] byteArray = new byte[2];
+            int16[0] = i;
+            Buffer.BlockCopy(int16, 0, byteArray, 0, 2);
+            this.stream.Write(byteArray, 0, 2);
+        }
+        public int lese_int32()
+        {
+            byte[] b = new byte[4];
+            this.stream.Read(b, 0, 4);
+            int[] i = new int[1];
+            Buffer.BlockCopy(b, 0, i, 0, 4);
+            int int32 = i[0];
+            return int32;
+        }
+        public void schreibe_int32(int i)
+        {
+            int[] int32 = new int[1];
+            byte[] b = new byte[4];
+            int32[0] = i;
+            Buffer.BlockCopy(int32, 0, b, 0, 4);
+            this.stream.Write(b, 0, 4);
+        }
+        public Int64 lese_int64()
+        {
+            byte[] b = new byte[8];
+            this.stream.Read(b, 0, 8);
+            Int64[] i = new Int64[1];
+            Buffer.BlockCopy(b, 0, i, 0, 8);
+            Int64 int64 = i[0];
+            return int64;
+        }
+        public void schreibe_int64(Int64 i)
+        {
+            Int64[] int64 = new Int64[1];
+            byte[] b = new byte[8];
+            int64[0] = i;
+            Buffer.BlockCopy(int64, 0, b, 0, 8);
+            this.stream.Write(b, 0, 8);
+        }
+        public void schreibe_stream(Stream s)
+        {
+            schreibe_int64(s.Length);
+            int read;
+            byte[] b = new byte[1024];
+            s.Position = 0;
+            while (s.Position < s.Length)
+            {
+                read = s.Read(b, 0, 1024);
+                this.Write(b, 0, read);
+            }
+        }
+        /// <summary>
+        /// Schreibt eine geschriebene Datei von Anfang an in einen Stream. Die geschriebene
+        /// Datei besteht aus Anzahl der zu lesenden Bytes und dann die Bytes selbst.
+        /// Dabei wird der gewünschte Stream vorher erst einmal komplett gelöscht.
+        /// \param s Hier steht der gewünschte Stream drin, in den geschrieben werden soll.
+        /// </summary>
+        public void lese_stream(Stream s)
+        {
+            s.SetLength(0);
+            Int64 length = lese_int64();
+            prüfe_länge(length);
+            int i;
+            byte[] b = new byte[1024];
+            for (i = 0; i < length / 1024; i++)
+            {
+                this.Read(b, 0, 1024);
+                s.Write(b, 0, 1024);
+            }
+            int rest = (int)(length % 1024);
+            if (rest > 0)
+            {
+                this.Read(b, 0, rest);
+                s.Write(b, 0, rest);
+            }
+        }
+
+        #region Methods & properties from Stream
+        public override bool CanRead
+        {
+            get { return stream.CanRead; }
+        }
+        public override bool CanSeek
+        {
+            get { return stream.CanSeek; }
+        }
+
+        public override bool CanWrite
+        {
+            get { return stream.CanWrite; }
+        }
+
+        public override void Flush()
+        {
+            stream.Flush();
+        }
+
+        public override long Length
+        {
+            get { return stream.Length; }
+        }
+
+        public override long Position
+        {
+            get
+            {
+                return stream.Position;
+            }
+            set
+            {
+                stream.Position = value;
+            }
+        }
+
+        public override int Read(byte[] buffer, int offset, int count)
+        {
+            return stream.Read(buffer, offset, count);
+        }
+
+        public override long Seek(long offset, SeekOrigin origin)
+        {
+            return stream.Seek(offset, origin);
+        }
+
+        public override void SetLength(long value)
+        {
+            stream.SetLength(value);
+        }
+
+        public override void Write(byte[] buffer, int offset, int count)
+        {
+            stream.Write(buffer, offset, count);
+        }
+
+
+        #endregion
+
+        public void schreibe_bool(bool Trifft)
+        {
+            if (Trifft)
+            {
+                this.WriteByte(1);
+            }
+            else
+            {
+                this.WriteByte(0);
+            }
+        }
+
+        public bool lese_bool()
+        {
+            return (this.ReadByte() == 1);
+        }
+
+        public void schreibe_string(string text)
+        {
+            Byte[] a = Encoding.ASCII.GetBytes(text);
+            schreibe_int32(a.Length);
+            Write(a, 0, a.Length);
+        }
+
+        public string lese_string()
+        {
+            int größe = lese_int32();
+            prüfe_länge(größe);
+            Byte[] b = new byte[größe];
+            Read(b, 0, größe);
+            string text = Encoding.ASCII.GetString(b);
+            return text;
+        }
+        public string lese_string_gleiche_position()
+        {
+            long gleiche_position = Position;
+            string text = lese_string();
+            Position = gleiche_position;
+            return text;
+        }
+
+        public void schreibe_string_unicode(string text)
+        {
+            Byte[] a = Encoding.Unicode.GetBytes(text);
+            schreibe_int32(a.Length);
+            Write(a, 0, a.Length);
+        }
+
+        public string lese_string_unicode()
+        {
+            int größe = lese_int32();
+            prüfe_länge(größe);
+            Byte[] b = new byte[größe];
+            Read(b, 0, größe);
+            string text = Encoding.Unicode.GetString(b);
+            return text;
+        }
+        public string lese_string_unicode_gleiche_position()
+        {
+            long gleiche_position = Position;
+            string text = lese_string_unicode();
+            Position = gleiche_position;
+            return text;
+        }
+
+        public void schreibe_point(Point Position)
+        {
+            schreibe_int32(Position.X);
+            schreibe_int32(Position.Y);
+        }
+
+        public Point lese_point()
+        {
+            Point Position = new Point(lese_int32(), lese_int32());
+            return Position;
+        }
+        public void schreibe_strings_unicode(List<string> Strings)
+        {
+            schreibe_int32(Strings.Count);
+
+            foreach (string i1 in Strings)
+            {
+                schreibe_string_unicode(i1);
+            }
+        }
+
+        public void lese_strings_unicode(List<string> Strings)
+        {
+            Strings.Clear();
+            for (int größe = lese_int32(), j = 0; j < größe; j++)
+            {
+                Strings.Add(lese_string_unicode());
+            }
+        }
+
+        public override void Close()
+        {
+            base.Close();
+            this.stream.Close();
+        }
+
+        private void prüfe_länge(long länge)
+        {
+            if (länge < 0 || (CanSeek && länge > Length - Position))
+            {
+                throw new InvalidDataException("Ungültige Länge in den Daten.");
+            }
+        }
+    }
+}
