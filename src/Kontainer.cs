@@ -120,7 +120,7 @@ namespace RTRSP2
             if (dateien.Count == 0 && erstellen)
             {
                 MemoryMultifile mf = new MemoryMultifile();
-                mf.speichern(pfad + "\\root.rdf");
+                mf.speichern(Path.Combine(pfad, "root.rdf"));
                 dateien = new List<string>(Directory.GetFiles(pfad, "*.rdf"));
             }
             string rootpfad = "";
@@ -360,7 +360,7 @@ namespace RTRSP2
             {
                 if (!(o.Contains(".svn")))
                 {
-                    string n = o.Substring(o.LastIndexOf("\\") + 1);
+                    string n = Path.GetFileName(o);
                     Ordner o1 = ordner.neuer_ordner(n);
                     this.importiere_ordner(o, o1);
                 }
@@ -379,7 +379,7 @@ namespace RTRSP2
                 b.Mf = ordner.Mf;
                 b.Vater = ordner;
                 b.Geändert = true;
-                string name = d.Substring(d.LastIndexOf("\\") + 1);
+                string name = Path.GetFileName(d);
                 name = name.Remove(name.LastIndexOf('.'));
                 b.Name = name;
                 ordner.neue_datei(b);

@@ -415,3 +415,42 @@ namespace Multifiles
 
 
 }
+
+namespace Multifiles
+{
+    /// <summary>
+    /// Ein Eintrag der Ordnertabelle (.fat) eines alten Multifiles.
+    /// </summary>
+    public class OrdnerData
+    {
+        public int id;
+        public short typ;
+        public string name;
+        public long asub, esub, adata, edata, nächster, vorheriger, vater;
+    }
+
+    /// <summary>
+    /// Ein Ordner des alten Multifiles mit seinen Verknüpfungen in der Ordnertabelle.
+    /// </summary>
+    public class Ordner
+    {
+        public class Navigation
+        {
+            public Ordner Unten, Vor, Zurück;
+        }
+
+        private OrdnerData data;
+        public Navigation navigieren = new Navigation();
+        public Dictionary<string, Ordner> Unterordner = new Dictionary<string, Ordner>();
+
+        public Ordner(OrdnerData data)
+        {
+            this.data = data;
+        }
+
+        public OrdnerData Data
+        {
+            get { return data; }
+        }
+    }
+}

@@ -81,3 +81,15 @@ namespace RTRSP2
         private List<Nachricht> nachrichtenliste = new List<Nachricht>();
     }
 }
+
+namespace RTRSP2
+{
+    /// <summary>
+    /// Eine Nachricht mit dem Zeitpunkt, zu dem sie kam.
+    /// </summary>
+    public class Nachricht
+    {
+        public string Text { get; set; }
+        public DateTime Tick { get; set; }
+    }
+}

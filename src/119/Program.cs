@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.IO;
-using Microsoft.DirectX.Direct3D;
 using RTRSP2.Formulare;
 using RTRSP2.NETZWERK;
 

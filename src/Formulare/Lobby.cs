@@ -449,13 +449,13 @@ namespace RTRSP2.Formulare
                 {
                     spiel_spieler.Karte.lade_rdf_karte(Hauptformular.Dateisystem, "/Karten/" + spielerinformationen.Karte, spiel_spieler);
                 }
-                else if (File.Exists(@".\Data\" + spielerinformationen.Karte + ".rdm"))
+                else if (File.Exists("./Data/" + spielerinformationen.Karte + ".rdm"))
                 {
-                    spiel_spieler.lade_karte(@".\Data\" + spielerinformationen.Karte + ".rdm");
+                    spiel_spieler.lade_karte("./Data/" + spielerinformationen.Karte + ".rdm");
                 }
                 else
                 {
-                    spiel_spieler.lade_karte(@".\data\" + spielerinformationen.Karte);
+                    spiel_spieler.lade_karte("./Data/" + spielerinformationen.Karte);
                 }
 
 

@@ -67,7 +67,7 @@ namespace RTRSP2
         {
             Karte = new Karte(Spiellogik.Dateisystem, kartenname, this);
 
-            Wiederholungen.neue_aktion(new Aktionen.Karte_laden_Aktion(this.Karte));
+            Wiederholungen.neue_aktion(new Karte_laden_Aktion(this.Karte));
         }
 
         public List<Karte> Karten
@@ -222,7 +222,7 @@ namespace RTRSP2
         /// </summary>
         public void ende_der_runde()
         {
-            Wiederholungen.neue_aktion(new Aktionen.Ende_der_Runde_Aktion(this.Karte));
+            Wiederholungen.neue_aktion(new Ende_der_Runde_Aktion(this.Karte));
             foreach (RTRSP2.Kartenobjekt ko in Karte.Objektliste.Values)
             {
                 if (ko is Gebäude)

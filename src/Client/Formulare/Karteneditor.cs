@@ -265,8 +265,8 @@ namespace RTRSP2.Formulare
                 mf.Root.neuer_ordner("Karten").neue_datei(bd);
                 bd.Geändert = true;
                 this.Spiel.Aktuelle_karte.schreibe_in_stream(new StreamUtil(bd.Daten));
-                mf.speichern(".\\Data\\" + name + ".rdf");
-                this.Spiel.Dateisystem.lade_mf(".\\Data\\" + name + ".rdf");
+                mf.speichern("./Data/" + name + ".rdf");
+                this.Spiel.Dateisystem.lade_mf("./Data/" + name + ".rdf");
             }
         }
 

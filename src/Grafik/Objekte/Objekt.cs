@@ -1,5 +1,4 @@
 using System;
-using RTRSP2.Anzeige;
 namespace RTRSP2
 {
     public class Objekt

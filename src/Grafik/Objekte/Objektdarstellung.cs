@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RTRSP2.Anzeige;
 
 namespace RTRSP2
 {

@@ -95,7 +95,7 @@ namespace RTRSP2.Formulare
         /// <summary>
         /// Die Klasse, die den MultiFile-Bereich verwaltet und seine Zugriffsmethoden anbietet.
         /// </summary>
-        private Kontainer dateisystem = new Kontainer(@".\Data\");
+        private Kontainer dateisystem = new Kontainer("./Data/");
 
         /// <summary>
         /// Das Unterformular «Karteneigenschaften», das im Hauptformular angezeigt werden kann.

@@ -4,7 +4,7 @@ using RTRSP2;
 
 namespace RTRSP2.Formulare
 {
-    public partial class Nächster_Spieler : Spiel.Unterformular
+    public partial class Nächster_Spieler : Unterformular
     {
         public Nächster_Spieler()
         {

@@ -10,7 +10,7 @@ namespace RTRSP2 {
             set { gebäudetyp = value; }
         }
 
-        public Baubefehl(Bitmap icon, Gebäude gebäudetyp, EventHandler<Formulare.Befehlsmenü.Befehl_args> gebäude_auswählen) {
+        public Baubefehl(Bitmap icon, Gebäude gebäudetyp, EventHandler<Befehlsmenü.Befehl_args> gebäude_auswählen) {
             Bitmap = icon;
             this.gebäudetyp = gebäudetyp;
             Infotext = gebäudetyp.Name + " - " + gebäudetyp.Kosten;

@@ -94,7 +94,7 @@ namespace RTRSP2
             int nextplayer = 0;
             for (int i = num + 1; i < Spielerliste.Count; i++)
             {
-                if (Spielerliste[i] != null && Spielerliste[i].Spielerinformationen.Typ.Typ == Spieler.T_SPIELERTYP.ECHT)
+                if (Spielerliste[i] != null && Spielerliste[i].Spielerinformationen.Typ.Typ == Spielertyp.Konstanten.lokaler_spieler)
                 {
                     nextplayer = i;
                     break;
@@ -397,7 +397,7 @@ namespace RTRSP2
         {
             foreach (Spieler s in Spielerliste)
             {
-                if (s.Spielerinformationen.Typ.Typ == Spieler.T_SPIELERTYP.ECHT)
+                if (s != null && s.Spielerinformationen.Typ.Typ == Spielertyp.Konstanten.lokaler_spieler)
                 {
                     if (!s.Spielerinformationen.Hat_runde_beendet)
                     {

@@ -1,0 +1,9 @@
+namespace RTRSP2.Formulare
+{
+    public class Chat : Unterformular
+    {
+        public void neue_chatzeile(string zeile)
+        {
+        }
+    }
+}

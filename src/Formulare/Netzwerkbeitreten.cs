@@ -1,0 +1,6 @@
+namespace RTRSP2.Formulare
+{
+    public class Netzwerkbeitreten : Unterformular
+    {
+    }
+}
