@@ -203,7 +203,7 @@ namespace RTRSP2
                 else
                 {
                     letzter_ordner.Unterordner.Add(ordner.Name.ToUpper(), ordner);
-                    letzter_ordner.Vater = ordner;
+                    ordner.Vater = letzter_ordner;
                 }
                 ordner = letzter_ordner;
                 vater = vater.Vater;
@@ -361,7 +361,7 @@ namespace RTRSP2
                 if (!(o.Contains(".svn")))
                 {
                     string n = Path.GetFileName(o);
-                    Ordner o1 = ordner.neuer_ordner(n);
+                    Ordner o1 = ordner.neuer_ordner(n) ?? ordner.Unterordner[n.ToUpper()];
                     this.importiere_ordner(o, o1);
                 }
             }

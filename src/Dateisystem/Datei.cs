@@ -67,14 +67,19 @@ namespace RTRSP2
                 Mf.Datei.Position = datenanfang;
             }
             lese_daten_aus_stream(Mf.Datei,0);
+            if (Datenanfang != 0)
+            {
+                Mf.Datei.Close();
+            }
         }
         public void schreibe_daten()
         {
             Mf.öffne_datei_zum_schreiben();
             Geändert = false;
             Mf.Datei.Position = Mf.Datei.Length;
-            datenanfang = Mf.Datei.Position;
+            long anfang = Mf.Datei.Position;
             schreibe_daten_in_stream(Mf.Datei);
+            datenanfang = anfang;
             datenende = Mf.Datei.Position;
         }
 

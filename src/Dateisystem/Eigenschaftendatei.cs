@@ -7,7 +7,8 @@ namespace RTRSP2
         {
             get
             {
-                lese_daten();
+                if (eigenschaften == null)
+                    lese_daten();
                 return eigenschaften; 
             }
             set
@@ -33,7 +34,7 @@ namespace RTRSP2
         }
         protected override void schreibe_daten_in_stream(StreamUtil u)
         {
-            eigenschaften.schreibe_eigenschaften_in_stream(u);
+            Eigenschaften.schreibe_eigenschaften_in_stream(u);
         }
 
     }

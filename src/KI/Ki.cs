@@ -94,6 +94,9 @@ namespace RTRSP2.KI
                 case "Raketenabwehr":
                     bewertungsfunktion = this.bewertungsfunktion_raketenabwehr;
                     break;
+                case "Haupthaus":
+                    bewertungsfunktion = this.bewertungsfunktion_haupthaus;
+                    break;
             }
             List<Bewertetes_Feld> bewertete_felder =
                 bewerte_felder(mögliche_felder, bewertungsfunktion);

@@ -141,7 +141,7 @@ namespace RTRSP2
             öffne_datei_zum_lesen();
             MemoryStream rootstream = new MemoryStream();
             datei.Position = 0;
-            long anfang = datei.lese_int32();
+            long anfang = datei.lese_int64();
             datei.Position = anfang;
             datei.lese_stream(rootstream);
             rootstream.Position = 0;

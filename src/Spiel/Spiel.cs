@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using RTRSP2.KI;
 using RTRSP2.NETZWERK;
 
 namespace RTRSP2
@@ -133,6 +134,62 @@ namespace RTRSP2
                 {
                     ü.timer_ausführen();
                 }
+            }
+        }
+
+        /// <summary>
+        /// Schickt die Raketen des Spielers an die anderen Rechner und meldet, dass er die Runde beendet hat.
+        /// Abgeschickte Raketen gehören danach dem Verteidiger.
+        /// </summary>
+        public void runde_beendet(Spieler spieler)
+        {
+            if (Netzwerk.Ist_verbunden)
+            {
+                MemoryStream m = new MemoryStream();
+                StreamUtil su = new StreamUtil(m);
+                su.schreibe_int32(spieler.Angriffsobjektliste.Count);
+                foreach (Angriffsobjekt rakete in spieler.Angriffsobjektliste)
+                {
+                    rakete.schreibe_in_stream(su);
+                }
+                Netzwerk.sende_nachricht("angriffsraketen_senden");
+                Netzwerk.sende_nachricht("bin " + m.Length);
+                Netzwerk.sende_bytes(m.ToArray());
+            }
+            spieler.Angriffsobjektliste.RemoveAll(rakete => rakete.Verteidiger != null);
+            spieler_fertig(spieler);
+        }
+
+        private void spieler_fertig(Spieler spieler)
+        {
+            spieler.Spielerinformationen.Hat_runde_beendet = true;
+            if (Netzwerk.Ist_verbunden)
+            {
+                // der Server meldet seine Spieler selbst, die Clients melden sich beim Server
+                Netzwerk.sende_nachricht((Netzwerk.Ist_server ? "hat_runde_beendet " : "ende_der_runde ") + spieler.Spielerinformationen.Spielerid);
+            }
+        }
+
+        /// <summary>
+        /// Kein Mensch an diesem Rechner ist mehr dran: die Computerspieler ziehen, und wenn alle fertig sind, beginnt die neue Runde.
+        /// </summary>
+        public void lokale_runde_beendet()
+        {
+            foreach (Spieler s in Spiellogik.Spielerliste)
+            {
+                if (s != null && s.Spielerinformationen.Typ.Typ == Spielertyp.Konstanten.künstliche_intelligenz && s.ist_lokaler_spieler(Ist_server))
+                {
+                    s.abwehrmodelle_leeren();
+                    Ki ki = new Ki();
+                    ki.Spieler = s;
+                    ki.mache_runde();
+                    s.ende_der_runde();
+                    spieler_fertig(s);
+                }
+            }
+            if (Spiellogik.sind_alle_spieler_fertig())
+            {
+                neue_runde();
             }
         }
 

@@ -1,4 +1,9 @@
+using System;
 using System.IO;
+using Xunit;
+
+// die Tests wechseln das Arbeitsverzeichnis und dürfen deshalb nicht gleichzeitig laufen
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace RTRSP2.Tests
 {
@@ -9,7 +14,7 @@ namespace RTRSP2.Tests
     {
         public static void ins_arbeitsverzeichnis()
         {
-            Directory.SetCurrentDirectory(Path.GetDirectoryName(typeof(Daten).Assembly.Location));
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
         }
     }
 }

@@ -39,7 +39,7 @@ namespace RTRSP2
         protected override void schreibe_daten_in_stream(StreamUtil u)
         {
             MemoryStream bildstream = new MemoryStream();
-            bild.Save(bildstream, ImageFormat.Png);
+            Bild.Save(bildstream, ImageFormat.Png);
             u.schreibe_stream(bildstream);
         }
     }

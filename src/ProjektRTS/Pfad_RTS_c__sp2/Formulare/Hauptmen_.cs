@@ -13,6 +13,7 @@ namespace RTRSP2.Formulare {
         private Button Netzwerk_beitreten;
         public FlowLayoutPanel flowLayoutPanel1;
         private Button button6;
+        private Button computerspieler;
         private Panel panel1;
         private Button chat_öffnen;
         private Button spiel_starten;
@@ -100,6 +101,7 @@ namespace RTRSP2.Formulare {
             werkzeuge_anzeigen.Enabled = Lobby.Eigene_informationen.Ist_admin;
             Netzwerk_beitreten.Enabled = !Hauptformular.Spiel.Netzwerk.Ist_gestartet;
             button6.Enabled = Lobby.Eigene_informationen.Ist_admin;
+            computerspieler.Enabled = Lobby.Eigene_informationen.Ist_admin;
             netzwerk_starten.Enabled = !Hauptformular.Spiel.Netzwerk.Ist_gestartet;
             chat_öffnen.Enabled = Hauptformular.Spiel.Netzwerk.Ist_verbunden;
             spiel_starten.Enabled = Lobby.Eigene_informationen.Ist_admin && Hauptformular.Hauptmenü.Lobby.Spielerliste.Anzahl > 1;
@@ -107,6 +109,12 @@ namespace RTRSP2.Formulare {
 
         private void button6_Click(object sender, EventArgs e) {
             Lobby.Spielerliste.spieler_anlegen("Lokaler_Spieler", Spielertyp.Lokaler_spieler, Eigene_Informationen.standard_karte, true, 1400);
+            Lobby.sende_mitspielerliste();
+            menü_aktivieren();
+        }
+
+        private void computerspieler_Click(object sender, EventArgs e) {
+            Lobby.Spielerliste.spieler_anlegen("Computerspieler", Spielertyp.Künstliche_intelligenz, Eigene_Informationen.standard_karte, true, 1400);
             Lobby.sende_mitspielerliste();
             menü_aktivieren();
         }
@@ -212,6 +220,7 @@ namespace RTRSP2.Formulare {
             this.Netzwerk_beitreten = new System.Windows.Forms.Button();
             this.flowLayoutPanel1 = new System.Windows.Forms.FlowLayoutPanel();
             this.button6 = new System.Windows.Forms.Button();
+            this.computerspieler = new System.Windows.Forms.Button();
             this.wiederholung = new System.Windows.Forms.Button();
             this.multifile_editor = new System.Windows.Forms.Button();
             this.panel1 = new System.Windows.Forms.Panel();
@@ -280,9 +289,9 @@ namespace RTRSP2.Formulare {
             | System.Windows.Forms.AnchorStyles.Right)));
             this.flowLayoutPanel1.AutoScroll = true;
             this.flowLayoutPanel1.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            this.flowLayoutPanel1.Location = new System.Drawing.Point(3, 239);
+            this.flowLayoutPanel1.Location = new System.Drawing.Point(3, 268);
             this.flowLayoutPanel1.Name = "flowLayoutPanel1";
-            this.flowLayoutPanel1.Size = new System.Drawing.Size(685, 199);
+            this.flowLayoutPanel1.Size = new System.Drawing.Size(685, 170);
             this.flowLayoutPanel1.TabIndex = 6;
             // 
             // button6
@@ -294,6 +303,16 @@ namespace RTRSP2.Formulare {
             this.button6.Text = "Neuer lokaler Spieler";
             this.button6.UseVisualStyleBackColor = true;
             this.button6.Click += new System.EventHandler(this.button6_Click);
+            // 
+            // computerspieler
+            // 
+            this.computerspieler.Location = new System.Drawing.Point(3, 239);
+            this.computerspieler.Name = "computerspieler";
+            this.computerspieler.Size = new System.Drawing.Size(122, 23);
+            this.computerspieler.TabIndex = 14;
+            this.computerspieler.Text = "Neuer Computerspieler";
+            this.computerspieler.UseVisualStyleBackColor = true;
+            this.computerspieler.Click += new System.EventHandler(this.computerspieler_Click);
             // 
             // wiederholung
             // 
@@ -377,6 +396,7 @@ namespace RTRSP2.Formulare {
             this.Controls.Add(this.chat_öffnen);
             this.Controls.Add(this.panel1);
             this.Controls.Add(this.button6);
+            this.Controls.Add(this.computerspieler);
             this.Controls.Add(this.flowLayoutPanel1);
             this.Controls.Add(this.Netzwerk_beitreten);
             this.Controls.Add(this.netzwerk_starten);

@@ -220,7 +220,11 @@ namespace RTRSP2
             while (spieler.Karten.Count < Spielerliste.Count)
             {
 
-                if (Spielerliste[spielerid] != spieler)
+                if (Spielerliste[spielerid] == null)
+                {
+                    spieler.Karten.Add(null);
+                }
+                else if (Spielerliste[spielerid] != spieler)
                 {
                     spieler.Karten.Add(new Karte(Dateisystem, Spielerliste[spielerid].Karte.Pfad, spieler, true));
                 }
@@ -237,7 +241,7 @@ namespace RTRSP2
         {
             foreach (Spieler s in Spielerliste)
             {
-                if (!s.Spielerinformationen.Hat_runde_beendet)
+                if (s != null && !s.Spielerinformationen.Hat_runde_beendet)
                 {
                     return false;
                 }
