@@ -101,6 +101,7 @@ namespace RTRSP2
             {
                 string name = daten.lese_string_unicode_gleiche_position();
                 Kartenobjekt neu = (Kartenobjekt)fabrik[name].erzeugen();
+                neu.Spieler = Angriffsobjekt.Verteidiger;
                 neu.lese_aus_stream(daten);
                 liste.Add(neu);
             }
@@ -113,6 +114,7 @@ namespace RTRSP2
             {
                 string name = daten.lese_string_unicode_gleiche_position();
                 Kartenobjekt neu = (Kartenobjekt)fabrik[name].erzeugen();
+                neu.Spieler = Angriffsobjekt.Verteidiger;
                 neu.lese_aus_stream(daten);
                 liste.Add(neu.Position, neu);
             }

@@ -111,6 +111,11 @@ namespace RTRSP2.Tests
                     Assert.Equal(getroffen.Stabilität, angreifer.Karten[1].hole_feld(ziel).Objekt.Stabilität);
                 }
                 Assert.Empty(angreifer.Angriffsobjektliste);
+
+                // die Animation zeigt die Kopie der gegnerischen Karte, deren Objekte ihre Timer ausführen
+                tisch.ok();
+                Assert.Same(angreifer.Karten[1], tisch.Spiel.Aktuelle_karte);
+                tisch.Spiel.timer_ausführen();
             }
         }
     }
