@@ -46,6 +46,8 @@ namespace RTRSP2
         }
 
 
+        private delegate void callback_binärpaket(object sender, Netzwerk.Binärpaket_erhalten_Args e);
+
         private void netzwerk_binärpaket_erhalten(object sender, Netzwerk.Binärpaket_erhalten_Args e)
         {
             if (Hauptformular == null)
@@ -55,6 +57,14 @@ namespace RTRSP2
             if (Hauptformular.Unterformular != Hauptformular.Spielformular
                 && Hauptformular.Unterformular != Hauptformular.Nächster_Spieler)
                 return;
+
+            // wie die Befehle im Hauptthread ausführen, dort laufen auch neue_runde und das Zeichnen
+            if (Hauptformular.InvokeRequired)
+            {
+                callback_binärpaket cb = netzwerk_binärpaket_erhalten;
+                Hauptformular.Invoke(cb, sender, e);
+                return;
+            }
 
             switch (binärstatus)
             {
@@ -108,6 +118,8 @@ namespace RTRSP2
                     if (spieler != null && spieler.ist_lokaler_spieler(netzwerk.Ist_server) && a.Angriffsobjekt.Angreifer == spieler)
                         spieler.Abwehr_Modelle.Add(a);
             }
+            // neue_runde hat die gegnerischen Karten schon aktualisiert, bevor diese Abwehrmodelle da waren
+            spiel.Spiellogik.gegnerische_Karten_aktualisieren(netzwerk.Ist_server);
 
             Hauptformular.Nächster_Spieler.aktiviere_ok_knopf();
 
@@ -218,6 +230,7 @@ namespace RTRSP2
 
             if (spiel.Spiellogik.sind_alle_spieler_fertig())
             {
+                hauptformular.Spielformular.vorschau_gebäude_entfernen();
                 spiel.neue_runde();
             }
             else

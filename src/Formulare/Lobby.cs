@@ -86,6 +86,7 @@ namespace RTRSP2.Formulare
             Interpreter.neuer_befehl("beende_spiel", beende_spiel);
             Interpreter.neuer_befehl("ist_bereit", ist_bereit);
             Interpreter.neuer_befehl("geld", geld_ändern);
+            Interpreter.neuer_befehl("chat", chat);
             interpreter.neuer_befehl("spieleinstellung", spieleinstellungen);
 
             //objekteigenschaften
@@ -197,6 +198,16 @@ namespace RTRSP2.Formulare
         
         }
 
+        private void chat(object sender, Befehlinterpreter.Befehl.Ausführen_Args e)
+        {
+            Hauptformular.Hauptmenü.Chat.neue_chatzeile(e.Alleparameter);
+
+            if (Eigene_informationen.Ist_host)
+            {
+                Netzwerk.sende_nachricht(e.Befehl + " " + e.Alleparameter);
+            }
+        }
+
         private void geld_ändern(object sender, Befehlinterpreter.Befehl.Ausführen_Args e)
         {
             Spielerliste.hole_spieler(int.Parse(e.Parameter[0])).Quarz = int.Parse(e.Parameter[1]);
@@ -205,13 +216,18 @@ namespace RTRSP2.Formulare
         private void ist_bereit(object sender, Befehlinterpreter.Befehl.Ausführen_Args e)
         {
             Spielerliste.hole_spieler(int.Parse(e.Parameter[0])).Ist_bereit = bool.Parse(e.Parameter[1]);
+
+            if (Eigene_informationen.Ist_host)
+            {
+                sende_mitspielerliste();
+            }
         }
 
         public bool sind_alle_spieler_bereit()
         {
             foreach (Spielerinformationen spielerinformationen in Spielerliste)
             {
-                if (spielerinformationen == null || spielerinformationen.Ist_bereit == false)
+                if (spielerinformationen != null && spielerinformationen.Ist_bereit == false)
                     return false;
             }
             return true;
@@ -272,6 +288,12 @@ namespace RTRSP2.Formulare
 
             foreach (string s in e.Parameter)
             {
+                // ein leerer Platz bleibt leer, damit die Spielerid gleich dem Index bleibt
+                if (s == "-")
+                {
+                    Spielerliste.Mitspielerliste.Add(null);
+                    continue;
+                }
                 string[] split = s.Split(',');
                 
                 string spieltyp = split[1];
@@ -285,6 +307,11 @@ namespace RTRSP2.Formulare
         private void ändere_karte(object sender, Befehlinterpreter.Befehl.Ausführen_Args e)
         {
             Spielerliste.hole_spieler(int.Parse(e.Parameter[0])).Karte = e.Parameter[1];
+
+            if (Eigene_informationen.Ist_host)
+            {
+                sende_mitspielerliste();
+            }
         }
 
         private void sende_objekteigenschaften(object sender, Befehlinterpreter.Befehl.Ausführen_Args e)
@@ -298,7 +325,7 @@ namespace RTRSP2.Formulare
         void objekteigenschaften(object sender, Befehlinterpreter.Befehl.Ausführen_Args e)
         {
             if (Eigene_informationen.Ist_host)
-                Netzwerk.sende_nachricht(e.Befehl);
+                Netzwerk.sende_nachricht(e.Befehl + " " + e.Alleparameter);
 
 
             binärmodus=Binärmodus.Objekteigenschaften;
@@ -436,7 +463,10 @@ namespace RTRSP2.Formulare
             foreach (Spielerinformationen spielerinformationen in Spielerliste.Mitspielerliste)
             {
                 if (spielerinformationen == null)
+                {
+                    spiel.Spiellogik.Spielerliste.Add(null);
                     continue;
+                }
                 
                 Spieler spiel_spieler = new Spieler(spiel.Spiellogik);
                 spielerinformationen.Hat_runde_beendet = false;
@@ -448,6 +478,7 @@ namespace RTRSP2.Formulare
                 if (datei != null && datei is Binärdatei)
                 {
                     spiel_spieler.Karte.lade_rdf_karte(Hauptformular.Dateisystem, "/Karten/" + spielerinformationen.Karte, spiel_spieler);
+                    spiel_spieler.Wiederholungen.neue_aktion(new Karte_laden_Aktion(spiel_spieler.Karte));
                 }
                 else if (File.Exists("./Data/" + spielerinformationen.Karte + ".rdm"))
                 {
@@ -492,6 +523,10 @@ namespace RTRSP2.Formulare
                         "," + spielerinformationen.Quarz.ToString();
 
                     
+                }
+                else
+                {
+                    spielerliste += " -";
                 }
             }
             Netzwerk.sende_nachricht(spielerliste);

@@ -22,7 +22,7 @@ namespace RTRSP2.Formulare
         {
             foreach (Spielerinformationen spieler in mitspielerliste)
             {
-                if (spieler.Name == name)
+                if (spieler != null && spieler.Name == name)
                 {
                     return spieler;
                 }

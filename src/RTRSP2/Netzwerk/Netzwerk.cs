@@ -292,8 +292,16 @@ namespace RTRSP2.NETZWERK
             {
                 if (n == null)
                     continue;
-                n.Write(bytes, 0, bytes.Length);
-                n.Flush();
+                // wie in sende_nachricht: ein Spieler, der gegangen ist, hält die anderen nicht auf
+                try
+                {
+                    n.Write(bytes, 0, bytes.Length);
+                    n.Flush();
+                }
+                catch
+                {
+
+                }
             }
         }
         public class Binärpaket_erhalten_Args : EventArgs

@@ -86,7 +86,7 @@ namespace RTRSP2.Formulare
             spielername.Enabled = aktiv;
             fertig.Enabled = aktiv;
             geld.Enabled = Hauptformular.Hauptmenü.Lobby.Eigene_informationen.Ist_admin;
-            karte.Enabled = Hauptformular.Hauptmenü.Lobby.Eigene_informationen.Ist_admin;
+            karte.Enabled = aktiv;
         }
 
         private void spielername_TextChanged(object sender, EventArgs e)

@@ -31,7 +31,8 @@ namespace RTRSP2.Formulare
             // Name des nächsten Spieler einsetzen
             spielername.Text = "Der Spieler " + Hauptformular.Spiel.Spiellogik.Aktueller_spieler.Spielerinformationen.Name + " kann die Runde beginnen"; 
 
-            if (Hauptformular.Spiel.Spiellogik.sind_alle_lokalen_spieler_fertig() && Hauptformular.Spiel.Netzwerk.Ist_verbunden)
+            if (Hauptformular.Spiel.Spiellogik.sind_alle_lokalen_spieler_fertig() && Hauptformular.Spiel.Netzwerk.Ist_verbunden
+                && Hauptformular.Spiel.Spiellogik.Spielerliste.Exists(s => s != null && !s.ist_lokaler_spieler(Hauptformular.Spiel.Ist_server)))
             {
                 // ok - Knopf nicht aktivieren und auf externes OK warten
                 ok.Enabled = false;
