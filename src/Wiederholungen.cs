@@ -64,6 +64,7 @@ namespace RTRSP2
         public void lese_aus_stream(StreamUtil u)
         {
             Aktionen.Clear();
+            Position = -1;
             int version = u.lese_int32();
             if (version == 1)
             {

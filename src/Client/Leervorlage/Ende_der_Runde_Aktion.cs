@@ -69,7 +69,7 @@ namespace RTRSP2
             Spieler.Karte.entferne_alle_objekte();  //Die alten Objekte entfernen.
             StreamUtil s=new StreamUtil(Alle_Objekte);
             s.Position = 0;
-            Spieler.Karte.lese_objekte_aus_stream(s, 1, Spieler);      //Die andereren hineinlesen.
+            Spieler.Karte.lese_objekte_aus_stream(s, 3, Spieler);      //Die andereren hineinlesen.
         }
 
     }

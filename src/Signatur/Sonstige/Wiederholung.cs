@@ -22,6 +22,8 @@ namespace RTRSP2.Formulare
 
         private void nächste_runde_Click(object sender, EventArgs e)
         {
+            if (Spiel == null)
+                return;
             Aktion aktion = Wiederholungen.nächste_aktion();
             while (!(aktion is Ende_der_Runde_Aktion) && aktion!=null)
             {
@@ -47,12 +49,14 @@ namespace RTRSP2.Formulare
             if (Spiel == null)
             {
                 Spiel = new Spiel();
+                Spiel.Dateisystem = Hauptformular.Dateisystem;
                 spielfeld.Spiel = Spiel;
                 Spiel.Grafikliste.Bild_laden += new EventHandler<Grafikliste.Bildladen_ereignis_args>(spielfeld.Grafikliste_Bild_laden);
                 Spiel.Spiellogik.initialisieren();
                 Spiel.initialisieren();
                 Spiel.Spiellogik.Spielerliste.Add(new Spieler(Spiel.Spiellogik));
                 Spiel.Spiellogik.Aktueller_spieler = Spiel.Spiellogik.Spielerliste[0];
+                Spiel.Aktuelle_karte = Spiel.Spiellogik.Aktueller_spieler.Karte;
             }
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
