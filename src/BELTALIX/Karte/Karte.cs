@@ -418,6 +418,7 @@ namespace RTRSP2
         public void neue_karte_erzeugen(int x, int y)
         {
             größe = new Point(x,y);
+            objektliste.Clear();
             this.felder = new Feld[x][];
             for (int ix = 0; ix < größe.X; ix++)
             {
@@ -425,6 +426,7 @@ namespace RTRSP2
                 for (int iy = 0; iy < größe.Y; iy++)
                 {
                     Feld f = felder[ix][iy] = new Feld();
+                    f.Position = new Point(ix, iy);
                     f.Landschaft = 5;
                     f.Landschaftsbild = 31;
                 }

@@ -193,7 +193,7 @@ namespace RTRSP2.Formulare
                     {
                         for (int x = -p; x <= p; x++)
                         {
-                            if (this.Spiel.Aktuelle_karte.hole_feld(new System.Drawing.Point(e.X + x, e.Y + y)).Objekt != null)
+                            if (this.Spiel.Aktuelle_karte.hole_feld(new System.Drawing.Point(e.X + x, e.Y + y)) != null && this.Spiel.Aktuelle_karte.hole_feld(new System.Drawing.Point(e.X + x, e.Y + y)).Objekt != null)
                             {
                                 this.Spiel.Aktuelle_karte.objekt_entfernen(this.Spiel.Aktuelle_karte.hole_feld(new System.Drawing.Point(e.X + x, e.Y + y)).Objekt);
                             }
@@ -250,12 +250,16 @@ namespace RTRSP2.Formulare
         private void speichern_Click(object sender, EventArgs e)
         {
             string name = Multifileeditor.Eingabefenster.eingabe("Kartenname", "Bitte geben Sie den Kartennamen an", "");
+            if (string.IsNullOrEmpty(name))
+            {
+                return;
+            }
 
             if (this.Spiel.Dateisystem.hole_datei("/Karten/" + name) == null || MessageBox.Show("Die Karte existiert bereist. Soll diese überschrieben werden?", "Kartenname", MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
                 if (this.Spiel.Dateisystem.hole_datei("/Karten/" + name) != null)
                 {
-                    this.Spiel.Dateisystem.gehe_zu_pfad("/Karten/").Dateien.Remove(name);
+                    this.Spiel.Dateisystem.gehe_zu_pfad("/Karten/").Dateien.Remove(name.ToUpper());
                     this.Spiel.Dateisystem.speichern();
                 }
 

@@ -20,6 +20,8 @@ namespace RTRSP2.Formulare
             Controls.Add(eigenschaften);
             Controls.Add(zurück);
             VisibleChanged += new EventHandler(Karteneigenschaften_VisibleChanged);
+            // erst beim Anzeigen sichtbar, damit VisibleChanged schon beim ersten Mal die Eigenschaften zeigt
+            Visible = false;
         }
 
         private void Karteneigenschaften_VisibleChanged(object sender, EventArgs e)

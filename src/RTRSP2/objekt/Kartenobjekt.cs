@@ -236,7 +236,7 @@ namespace RTRSP2
                 for (int y = 0; y < Größe; y++)
                 {
                     Feld feld = karte.hole_feld(new Point(pos.X + x, pos.Y + y));
-                    if (feld == null || !ist_in_landschaftstypen(feld.Landschaft) || (feld.Objekt != null && (!feld.Objekt.Bebaubar || !beachte_bebaubar)))
+                    if (feld == null || !ist_in_landschaftstypen(feld.Landschaft) || (beachte_bebaubar && feld.Objekt != null && !feld.Objekt.Bebaubar))
                         return false;
                 }
             return true;
