@@ -200,6 +200,13 @@ namespace RTRSP2
             {
                 spiel.Nachrichten.neue_nachricht(spiel.Spiellogik.Spielerliste[spielerid].Spielerinformationen.Name + " hat das Spiel verlassen");
                 spiel.Spiellogik.Spielerliste[spielerid] = null;
+
+                // die anderen haben vielleicht nur noch auf ihn gewartet
+                if (spiel.Spiellogik.sind_alle_spieler_fertig())
+                {
+                    hauptformular.Spielformular.vorschau_gebäude_entfernen();
+                    spiel.neue_runde();
+                }
             }
         }
 

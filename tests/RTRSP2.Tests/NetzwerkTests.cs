@@ -104,6 +104,29 @@ namespace RTRSP2.Tests
         }
 
         /// <summary>
+        /// A hat die Runde beendet und wartet nur noch auf B; B verlässt das Spiel: bei A beginnt die neue Runde.
+        /// </summary>
+        [Fact]
+        public void Verlassen_beendet_die_Runde_der_anderen()
+        {
+            Daten.ins_arbeitsverzeichnis();
+            using (Hauptformular a = new Hauptformular())
+            {
+                a.Show();
+                Application.DoEvents();
+                a.Hauptmenü.Lobby.Spielerliste.spieler_anlegen("B", Spielertyp.Netzwerk_spieler, Eigene_Informationen.standard_karte);
+                spiel_aufbauen(a);
+                Spiellogik spiellogik = a.Spiel.Spiellogik;
+                spiellogik.Spielerliste[0].Spielerinformationen.Hat_runde_beendet = true;
+
+                a.Spiel.Netzwerkbehandlung.Interpreter.ausführen("beende_spiel 1");
+
+                Assert.Null(spiellogik.Spielerliste[1]);
+                Assert.Equal(1, spiellogik.Rundenanzahl);
+            }
+        }
+
+        /// <summary>
         /// A startet den Server (nur auf 127.0.0.1, auf einem freien Port), B tritt über Netzwerkbeitreten bei.
         /// </summary>
         private static void verbinden(Hauptformular a, Hauptformular b)
