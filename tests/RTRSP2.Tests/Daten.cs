@@ -16,5 +16,17 @@ namespace RTRSP2.Tests
         {
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
         }
+
+        /// <summary>
+        /// Ein Spiel mit den Daten aus ./Data und den Objekttypen, wie beim Spielstart.
+        /// </summary>
+        public static Spiel neues_spiel()
+        {
+            ins_arbeitsverzeichnis();
+            Spiel spiel = new Spiel();
+            spiel.Dateisystem = new Kontainer("./Data/");
+            spiel.Spiellogik.initialisieren();
+            return spiel;
+        }
     }
 }

@@ -8,10 +8,7 @@ namespace RTRSP2.Tests
         [Fact]
         public void Data_root_rdf_liefert_Objekttypen_Grafiken_und_Karten()
         {
-            Daten.ins_arbeitsverzeichnis();
-            Spiel spiel = new Spiel();
-            spiel.Dateisystem = new Kontainer("./Data/");
-            spiel.Spiellogik.initialisieren();
+            Spiel spiel = Daten.neues_spiel();
             spiel.initialisieren();
             Grafikliste grafik = spiel.Grafikliste;
 

@@ -22,10 +22,7 @@ namespace RTRSP2.Tests
         [Fact]
         public void Karte_mit_Objekten_wird_geschrieben_und_gelesen()
         {
-            Daten.ins_arbeitsverzeichnis();
-            Spiel spiel = new Spiel();
-            spiel.Dateisystem = new Kontainer("./Data/");
-            spiel.Spiellogik.initialisieren();
+            Spiel spiel = Daten.neues_spiel();
             Spieler spieler = new Spieler(spiel.Spiellogik);
             Karte karte = spieler.Karte;
             karte.neue_karte_erzeugen(5, 4);

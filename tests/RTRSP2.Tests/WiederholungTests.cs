@@ -16,10 +16,7 @@ namespace RTRSP2.Tests
         [Fact]
         public void Aufgezeichnete_Runden_werden_wie_im_Wiederholungsfenster_abgespielt()
         {
-            Daten.ins_arbeitsverzeichnis();
-            var spiel = new Spiel();
-            spiel.Dateisystem = new Kontainer("./Data/");
-            spiel.Spiellogik.initialisieren();
+            var spiel = Daten.neues_spiel();
             var spieler = new Spieler(spiel.Spiellogik);
             spieler.Spielerinformationen.Noch_zu_setzende_Haupthäuser = 1;
             spieler.Quarz = 1000;
