@@ -48,6 +48,10 @@ namespace RTRSP2.Tests
                     hauptformular.Multifile_Editor.importieren(Path.Combine(ordner, "Import", "Objekte"));
                     Assert.NotNull(knoten(knoten(knoten(baum.Nodes[0], "Objekte"), "Baum"), "zwei").Tag as Bilddatei);
 
+                    // Ungespeichert importierte Bilder gehen mit ihrem Ordner in die neue Multifile
+                    baum.SelectedNode = knoten(knoten(baum.Nodes[0], "Objekte"), "Baum");
+                    hauptformular.Multifile_Editor.neue_mf("baum.rdf");
+
                     baum.SelectedNode = knoten(baum.Nodes[0], "Karten");
                     hauptformular.Multifile_Editor.neue_mf("karten.rdf");
                     Assert.Same(hauptformular.Dateisystem.gehe_zu_pfad("/Karten"), knoten(baum.Nodes[0], "Karten").Tag);
@@ -56,6 +60,7 @@ namespace RTRSP2.Tests
 
                 Kontainer dateisystem = new Kontainer("./Data/");
                 Assert.EndsWith("karten.rdf", dateisystem.gehe_zu_pfad("/Karten").Mf.Dateiname);
+                Assert.EndsWith("baum.rdf", dateisystem.gehe_zu_pfad("/Objekte/Baum").Mf.Dateiname);
                 Assert.Equal(kartenlänge, ((Binärdatei)dateisystem.hole_datei("/Karten/Map")).Daten.Length);
                 Assert.Equal(3, ((Bilddatei)dateisystem.hole_datei("/Objekte/Baum/eins")).Bild.Width);
                 Assert.Equal(2, ((Bilddatei)dateisystem.hole_datei("/Objekte/Baum/zwei")).Bild.Height);

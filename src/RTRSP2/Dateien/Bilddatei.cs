@@ -23,6 +23,10 @@ namespace RTRSP2
 
         protected override void lese_daten_aus_stream(StreamUtil u, int v)
         {
+            if (bild != null) //Ein Bild im Speicher (neu oder ersetzt) wird nicht neu gelesen.
+            {
+                return;
+            }
             if (Datenanfang != 0)
             {
                 MemoryStream bildstream = new MemoryStream();
