@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using System.Windows.Forms;
 using RTRSP2.NETZWERK;
 
 
@@ -84,6 +85,7 @@ namespace RTRSP2.Formulare
             Interpreter.neuer_befehl("spiel_starten", spiel_gestartet);
             Interpreter.neuer_befehl("spielerid", spielerid);
             Interpreter.neuer_befehl("beende_spiel", beende_spiel);
+            Interpreter.neuer_befehl("beende_server", beende_server);
             Interpreter.neuer_befehl("ist_bereit", ist_bereit);
             Interpreter.neuer_befehl("geld", geld_ändern);
             Interpreter.neuer_befehl("chat", chat);
@@ -242,6 +244,13 @@ namespace RTRSP2.Formulare
             sende_mitspielerliste();
         }
 
+        private void beende_server(object sender, Befehlinterpreter.Befehl.Ausführen_Args e)
+        {
+            MessageBox.Show("Der Server hat das Spiel beendet");
+            Hauptformular.Hauptmenü.zurücksetzen();
+            Hauptformular.unterformular_anzeigen(Hauptformular.Hauptmenü);
+        }
+
         private void spielerid(object sender, Befehlinterpreter.Befehl.Ausführen_Args e)
         {
             if (Eigene_informationen.Spielerid == 0)
@@ -280,6 +289,14 @@ namespace RTRSP2.Formulare
 
             Netzwerk.sende_nachricht("spielerid " + spielerid.ToString());
             sende_mitspielerliste();
+
+            // die Spieleinstellungen, die vor dem Beitreten geändert wurden
+            Spielinformationen spielinformationen = Hauptformular.Spiel.Spiellogik.Spielinformationen;
+            Netzwerk.sende_nachricht("spieleinstellung Haupthäuser_baubar " + spielinformationen.Haupthäuser_baubar.ToString());
+            Netzwerk.sende_nachricht("spieleinstellung Gemeinsames_Geld " + spielinformationen.Gemeinsames_Geld.ToString());
+            Netzwerk.sende_nachricht("spieleinstellung Gemeinsame_Angriffe " + spielinformationen.Gemeinsame_Angriffe.ToString());
+            Netzwerk.sende_nachricht("spieleinstellung Teamspiel " + spielinformationen.Teamspiel.ToString());
+            Netzwerk.sende_nachricht("spieleinstellung Anzahl_Haupthäuser " + spielinformationen.Anzahl_Haupthäuser.ToString());
         }
 
         private void empfange_mitspieler_liste(object sender, Befehlinterpreter.Befehl.Ausführen_Args e)
@@ -576,6 +593,12 @@ namespace RTRSP2.Formulare
 
             this.Hauptformular.Spiel = new Spiel();
             Netzwerk = this.Hauptformular.Spiel.Netzwerk;
+            // die Befehle stehen schon im Interpreter, nur das neue Netzwerk und Spiel anmelden
+            Netzwerk.verbunden += new EventHandler<Netzwerk.Verbunden_Args>(Netzwerk_verbunden);
+            Netzwerk.nachricht_erhalten += new EventHandler<Netzwerk.Nachricht_erhalten_Args>(Netzwerk_nachricht_erhalten);
+            Netzwerk.binärpaket_erhalten += new EventHandler<Netzwerk.Binärpaket_erhalten_Args>(Netzwerk_binärpaket_erhalten);
+            Hauptformular.Hauptmenü.Spieleinstellungen.netzwerkbefehle_registrieren();
+            Hauptformular.Nächster_Spieler.netzwerkbefehle_registrieren();
 
             Eigene_informationen.Ist_admin = true;
             Eigene_informationen.Ist_host = false;
@@ -583,7 +606,7 @@ namespace RTRSP2.Formulare
 
 
             Spielerliste.alle_spieler_löschen();
-
+            Spielerliste.spieler_anlegen(Eigene_Informationen.standard_name, Spielertyp.Lokaler_spieler, Eigene_Informationen.standard_karte, true, 1400);
         }
     }
 }

@@ -18,10 +18,10 @@ namespace RTRSP2.Tests
     {
         /// <summary>
         /// Platz 1 von A ist leer (der Spieler hat die Lobby verlassen): B bekommt die Spielerid 2,
-        /// beide Lobbys führen dieselben Plätze, und B kann sich bereit melden.
+        /// beide Lobbys führen dieselben Plätze, B bekommt die vorher geänderten Einstellungen, und B kann sich bereit melden.
         /// </summary>
         [Fact]
-        public void Beitreten_gleicht_die_Spielerlisten_ab()
+        public void Beitreten_gleicht_Spielerlisten_und_Einstellungen_ab()
         {
             Daten.ins_arbeitsverzeichnis();
             using (Hauptformular a = new Hauptformular())
@@ -35,6 +35,9 @@ namespace RTRSP2.Tests
                     Lobby lobby_b = b.Hauptmenü.Lobby;
                     lobby_a.Spielerliste.spieler_anlegen("Gegangen", Spielertyp.Netzwerk_spieler, Eigene_Informationen.standard_karte);
                     lobby_a.Interpreter.ausführen("beende_spiel 1");
+                    // wie Spieleinstellungen, bevor jemand verbunden ist
+                    a.Spiel.Spiellogik.Spielinformationen.Anzahl_Haupthäuser = 2;
+                    a.Spiel.Spiellogik.Spielinformationen.Teamspiel = true;
                     verbinden(a, b);
 
                     Assert.Equal(2, lobby_b.Eigene_informationen.Spielerid);
@@ -42,6 +45,8 @@ namespace RTRSP2.Tests
                     Assert.Equal(lobby_a.Spielerliste.hole_spieler(0).Name, lobby_b.Spielerliste.hole_spieler(0).Name);
                     Assert.Equal(2, lobby_b.Spielerliste.hole_spieler(2).Spielerid);
                     Assert.True(lobby_a.Spielerliste.existiert_spieler("Client_Spieler"));
+                    warte_bis(() => b.Spiel.Spiellogik.Spielinformationen.Anzahl_Haupthäuser == 2);
+                    Assert.True(b.Spiel.Spiellogik.Spielinformationen.Teamspiel);
 
                     // wie der Haken "bereit" in B's Zeile
                     b.Spiel.Netzwerk.sende_nachricht("ist_bereit 2 True");
@@ -123,6 +128,40 @@ namespace RTRSP2.Tests
 
                 Assert.Null(spiellogik.Spielerliste[1]);
                 Assert.Equal(1, spiellogik.Rundenanzahl);
+            }
+        }
+
+        /// <summary>
+        /// A schließt, während B in der Lobby ist: B wird es gesagt, hat wieder seine eigene Zeile und kann einem neuen Server beitreten.
+        /// </summary>
+        [Fact]
+        public void Nach_dem_Ende_des_Servers_tritt_B_wieder_bei()
+        {
+            Daten.ins_arbeitsverzeichnis();
+            using (Hauptformular b = new Hauptformular())
+            using (Hauptformular a2 = new Hauptformular())
+            using (System.Windows.Forms.Timer meldung_schließen = new System.Windows.Forms.Timer())
+            {
+                try
+                {
+                    using (Hauptformular a = new Hauptformular())
+                    {
+                        verbinden(a, b);
+                        a.Close();
+                    }
+                    // "Der Server hat das Spiel beendet" wegklicken
+                    meldung_schließen.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => !(f is Hauptformular)).ToList().ForEach(f => f.Close());
+                    meldung_schließen.Start();
+                    warte_bis(() => b.Hauptmenü.Lobby.Eigene_informationen.Spielerid == 0 && b.Hauptmenü.Lobby.Spielerliste.Anzahl == 1);
+
+                    verbinden(a2, b);
+                    Assert.Equal(2, a2.Hauptmenü.Lobby.Spielerliste.Anzahl);
+                    Assert.Equal(1, b.Hauptmenü.Lobby.Eigene_informationen.Spielerid);
+                }
+                finally
+                {
+                    trennen(a2, b);
+                }
             }
         }
 

@@ -18,6 +18,7 @@ namespace RTRSP2.Formulare
         private Label runde = new Label();
         private ComboBox karten = new ComboBox();
         private Button runde_beenden = new Button();
+        private TextBox chat = new TextBox();
         private Timer timer = new Timer();
 
         /// <summary>
@@ -55,7 +56,9 @@ namespace RTRSP2.Formulare
             runde_beenden.SetBounds(4, 326, 132, 25);
             runde_beenden.Text = "Runde beenden";
             runde_beenden.Click += new EventHandler(runde_beenden_Click);
-            leiste.Controls.AddRange(new Control[] { quarz, runde, karten, baumenü, befehlsmenü, infotext, runde_beenden });
+            chat.SetBounds(4, 356, 132, 20);
+            chat.KeyPress += new KeyPressEventHandler(chat_KeyPress);
+            leiste.Controls.AddRange(new Control[] { quarz, runde, karten, baumenü, befehlsmenü, infotext, runde_beenden, chat });
 
             spielfeld.Dock = DockStyle.Fill;
             spielfeld.Verschieben = MouseButtons.Right;
@@ -106,6 +109,7 @@ namespace RTRSP2.Formulare
             }
             Spiel.Aktuelle_karte = Spiel.Spiellogik.Aktueller_spieler.Karte;
             spielfeld.Spiel = Spiel;
+            chat.Enabled = Spiel.Netzwerk.Ist_verbunden;
             aktualisiere_form();
             timer.Start();
         }
@@ -314,6 +318,21 @@ namespace RTRSP2.Formulare
             if (Spiel.Spiellogik.ende_der_runde())
             {
                 Spiel.lokale_runde_beendet();
+            }
+        }
+
+        /// <summary>
+        /// Schickt die Zeile wie der Chat der Lobby als "chat <text>"; der Server zeigt sie selbst an, die Clients bekommen sie von ihm zurück.
+        /// </summary>
+        private void chat_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            if (e.KeyChar == '\r')
+            {
+                e.Handled = true;
+                Spiel.Netzwerk.sende_nachricht("chat " + chat.Text);
+                if (Spiel.Netzwerk.Ist_server)
+                    Spiel.Nachrichten.neue_nachricht(chat.Text);
+                chat.Text = "";
             }
         }
 

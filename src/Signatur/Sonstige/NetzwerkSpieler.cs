@@ -246,9 +246,6 @@ namespace RTRSP2.Formulare
             // karte
             // 
             this.karte.FormattingEnabled = true;
-            this.karte.Items.AddRange(new object[] {
-            "Map",
-            "Map2"});
             this.karte.Location = new System.Drawing.Point(296, 5);
             this.karte.Name = "karte";
             this.karte.Size = new System.Drawing.Size(121, 21);
