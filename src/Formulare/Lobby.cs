@@ -146,7 +146,8 @@ namespace RTRSP2.Formulare
 
         void Netzwerk_nachricht_erhalten(object sender, Netzwerk.Nachricht_erhalten_Args e)
         {
-            if (Hauptformular.Hauptmenü != Hauptformular.Unterformular)
+            // nach zurücksetzen kommen die letzten Nachrichten des alten Netzwerks noch an
+            if (Hauptformular.Hauptmenü != Hauptformular.Unterformular || sender != Netzwerk)
                 return;
 
 
