@@ -39,10 +39,6 @@ namespace RTRSP2
             {
                 this.strings = new List<string>();
             }
-            else
-            {
-                return; //Text im Speicher wird nicht noch einmal angehängt.
-            }
 
             if (this.Datenanfang != 0) //Nur wenn in der Datei auch Daten sind.
             {
