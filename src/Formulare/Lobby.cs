@@ -73,9 +73,7 @@ namespace RTRSP2.Formulare
 
         public void netzwerkbefehle_registrieren()
         {
-            Netzwerk.verbunden += new EventHandler<Netzwerk.Verbunden_Args>(Netzwerk_verbunden);
-            Netzwerk.nachricht_erhalten += new EventHandler<Netzwerk.Nachricht_erhalten_Args>(Netzwerk_nachricht_erhalten);
-            Netzwerk.binärpaket_erhalten += new EventHandler<Netzwerk.Binärpaket_erhalten_Args>(Netzwerk_binärpaket_erhalten);
+            netzwerk_anmelden();
 
             Interpreter.neuer_befehl("beitreten", neuerspieler_beigetreten);
 
@@ -95,6 +93,13 @@ namespace RTRSP2.Formulare
             interpreter.neuer_befehl("sende_objekteigenschaften", sende_objekteigenschaften);
             interpreter.neuer_befehl("objekteigenschaften", objekteigenschaften);
 
+        }
+
+        private void netzwerk_anmelden()
+        {
+            Netzwerk.verbunden += new EventHandler<Netzwerk.Verbunden_Args>(Netzwerk_verbunden);
+            Netzwerk.nachricht_erhalten += new EventHandler<Netzwerk.Nachricht_erhalten_Args>(Netzwerk_nachricht_erhalten);
+            Netzwerk.binärpaket_erhalten += new EventHandler<Netzwerk.Binärpaket_erhalten_Args>(Netzwerk_binärpaket_erhalten);
         }
 
         void Netzwerk_binärpaket_erhalten(object sender, Netzwerk.Binärpaket_erhalten_Args e)
@@ -595,9 +600,7 @@ namespace RTRSP2.Formulare
             this.Hauptformular.Spiel = new Spiel();
             Netzwerk = this.Hauptformular.Spiel.Netzwerk;
             // die Befehle stehen schon im Interpreter, nur das neue Netzwerk und Spiel anmelden
-            Netzwerk.verbunden += new EventHandler<Netzwerk.Verbunden_Args>(Netzwerk_verbunden);
-            Netzwerk.nachricht_erhalten += new EventHandler<Netzwerk.Nachricht_erhalten_Args>(Netzwerk_nachricht_erhalten);
-            Netzwerk.binärpaket_erhalten += new EventHandler<Netzwerk.Binärpaket_erhalten_Args>(Netzwerk_binärpaket_erhalten);
+            netzwerk_anmelden();
             Hauptformular.Hauptmenü.Spieleinstellungen.netzwerkbefehle_registrieren();
             Hauptformular.Nächster_Spieler.netzwerkbefehle_registrieren();
 
@@ -607,7 +610,7 @@ namespace RTRSP2.Formulare
 
 
             Spielerliste.alle_spieler_löschen();
-            Spielerliste.spieler_anlegen(Eigene_Informationen.standard_name, Spielertyp.Lokaler_spieler, Eigene_Informationen.standard_karte, true, 1400);
+
         }
     }
 }

@@ -122,8 +122,12 @@ namespace RTRSP2.Formulare {
         private void Hauptmenü_VisibleChanged(object sender, EventArgs e) {
             if (Visible && !initialisiert) {
                 initialisiert = true;
-                Lobby.Spielerliste.spieler_anlegen(Eigene_Informationen.standard_name, Spielertyp.Lokaler_spieler, Eigene_Informationen.standard_karte, true, 1400);
+                eigenen_spieler_anlegen();
             }
+        }
+
+        void eigenen_spieler_anlegen() {
+            Lobby.Spielerliste.spieler_anlegen(Eigene_Informationen.standard_name, Spielertyp.Lokaler_spieler, Eigene_Informationen.standard_karte, true, 1400);
         }
 
         private void button5_Click(object sender, EventArgs e) {
@@ -154,6 +158,7 @@ namespace RTRSP2.Formulare {
 
         public void zurücksetzen() {
             Lobby.zurücksetzen();
+            eigenen_spieler_anlegen();
         }
 
         private void Karteneditor_Click(object sender, EventArgs e) {
