@@ -125,7 +125,10 @@ namespace Multifiles
                 }
                 catch (Exception)
                 {
-
+                    if (fat != null)
+                        fat.Close();
+                    if (dat != null)
+                        dat.Close();
                     offen = false;
                     throw new Multifile_kann_nicht_geöffnet_werden(dateiname);
                 }
@@ -219,7 +222,7 @@ namespace Multifiles
             data.vorheriger = lese_int64();
             data.vater = lese_int64();
 
-            fat.Read(puffer, 0, 135 - 87);
+            fat.Read(puffer, 0, 135 - 88);
             
             return data;
         }

@@ -27,7 +27,7 @@ namespace RTRSP2
         public Int16 lese_int16()
         {
             byte[] b = new byte[2];
-            this.stream.Read(b, 0, 2);
+            lese_voll(b, 2);
             Int16[] i = new Int16[1];
             Buffer.BlockCopy(b, 0, i, 0, 2);
             Int16 int16 = i[0];
@@ -44,7 +44,7 @@ namespace RTRSP2
         public int lese_int32()
         {
             byte[] b = new byte[4];
-            this.stream.Read(b, 0, 4);
+            lese_voll(b, 4);
             int[] i = new int[1];
             Buffer.BlockCopy(b, 0, i, 0, 4);
             int int32 = i[0];
@@ -61,7 +61,7 @@ namespace RTRSP2
         public Int64 lese_int64()
         {
             byte[] b = new byte[8];
-            this.stream.Read(b, 0, 8);
+            lese_voll(b, 8);
             Int64[] i = new Int64[1];
             Buffer.BlockCopy(b, 0, i, 0, 8);
             Int64 int64 = i[0];
@@ -102,13 +102,13 @@ namespace RTRSP2
             byte[] b = new byte[1024];
             for (i = 0; i < length / 1024; i++)
             {
-                this.Read(b, 0, 1024);
+                lese_voll(b, 1024);
                 s.Write(b, 0, 1024);
             }
             int rest = (int)(length % 1024);
             if (rest > 0)
             {
-                this.Read(b, 0, rest);
+                lese_voll(b, rest);
                 s.Write(b, 0, rest);
             }
         }
@@ -202,7 +202,7 @@ namespace RTRSP2
             int größe = lese_int32();
             prüfe_länge(größe);
             Byte[] b = new byte[größe];
-            Read(b, 0, größe);
+            lese_voll(b, größe);
             string text = Encoding.ASCII.GetString(b);
             return text;
         }
@@ -226,7 +226,7 @@ namespace RTRSP2
             int größe = lese_int32();
             prüfe_länge(größe);
             Byte[] b = new byte[größe];
-            Read(b, 0, größe);
+            lese_voll(b, größe);
             string text = Encoding.Unicode.GetString(b);
             return text;
         }
@@ -272,6 +272,17 @@ namespace RTRSP2
         {
             base.Close();
             this.stream.Close();
+        }
+
+        /// <summary>
+        /// liest anzahl Bytes nach b, auch wenn der Stream sie in kleinen Stücken liefert; endet er vorher, bleibt der Rest 0
+        /// </summary>
+        private void lese_voll(byte[] b, int anzahl)
+        {
+            for (int gelesen = 0, n = 1; gelesen < anzahl && n > 0; gelesen += n)
+            {
+                n = this.stream.Read(b, gelesen, anzahl - gelesen);
+            }
         }
 
         private void prüfe_länge(long länge)
