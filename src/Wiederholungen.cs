@@ -38,16 +38,28 @@ namespace RTRSP2
         {
             FileStream f = new FileStream(datei, FileMode.Create, FileAccess.Write, FileShare.None);
             StreamUtil u = new StreamUtil(f);
-            schreibe_in_stream(u);
-            f.Close();        
+            try
+            {
+                schreibe_in_stream(u);
+            }
+            finally
+            {
+                f.Close();
+            }
         }
 
         public void laden(string datei)
         {
             FileStream f = new FileStream(datei, FileMode.Open, FileAccess.Read, FileShare.Read);
             StreamUtil u = new StreamUtil(f);
-            lese_aus_stream(u);
-            f.Close();        
+            try
+            {
+                lese_aus_stream(u);
+            }
+            finally
+            {
+                f.Close();
+            }
         }
         public void schreibe_in_stream(StreamUtil u)
         {
@@ -109,7 +121,7 @@ namespace RTRSP2
         }
         public bool ist_am_ende()
         {
-            return (Position < Aktionen.Count);
+            return (Position + 1 >= Aktionen.Count);
         }
     }
 }

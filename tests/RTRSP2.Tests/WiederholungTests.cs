@@ -49,9 +49,11 @@ namespace RTRSP2.Tests
                 Assert.Equal(karte, objekte(zuschauer.Karte));
                 foreach (string runde in runden)
                 {
+                    Assert.False(zuschauer.Wiederholungen.ist_am_ende());
                     ((Ende_der_Runde_Aktion)zuschauer.Wiederholungen.nächste_aktion()).ausführen();
                     Assert.Equal(runde, objekte(zuschauer.Karte));
                 }
+                Assert.True(zuschauer.Wiederholungen.ist_am_ende());
                 Assert.Null(zuschauer.Wiederholungen.nächste_aktion());
             }
             File.Delete(datei);
