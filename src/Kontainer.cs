@@ -123,10 +123,10 @@ namespace RTRSP2
                 mf.speichern(Path.Combine(pfad, "root.rdf"));
                 dateien = new List<string>(Directory.GetFiles(pfad, "*.rdf"));
             }
-            string rootpfad = "";
+            string rootpfad = Path.GetFullPath(Path.Combine(pfad, "root.rdf"));
             foreach (string s in dateien)
             {
-                if (s.Contains("root.rdf"))
+                if (Path.GetFullPath(s) == rootpfad)
                 {
                     rootpfad = s;
                     this.lade_mf(s);

@@ -66,10 +66,16 @@ namespace RTRSP2
                 Mf.öffne_datei_zum_lesen();
                 Mf.Datei.Position = datenanfang;
             }
-            lese_daten_aus_stream(Mf.Datei,0);
-            if (Datenanfang != 0)
+            try
             {
-                Mf.Datei.Close();
+                lese_daten_aus_stream(Mf.Datei,0);
+            }
+            finally
+            {
+                if (Datenanfang != 0)
+                {
+                    Mf.Datei.Close();
+                }
             }
         }
         public void schreibe_daten()

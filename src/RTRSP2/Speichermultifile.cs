@@ -139,15 +139,20 @@ namespace RTRSP2
             Dateiname = dateiname;
 
             öffne_datei_zum_lesen();
-            MemoryStream rootstream = new MemoryStream();
-            datei.Position = 0;
-            long anfang = datei.lese_int64();
-            datei.Position = anfang;
-            datei.lese_stream(rootstream);
-            rootstream.Position = 0;
-            lese_aus_stream(new StreamUtil(rootstream));
-
-            datei.Close();
+            try
+            {
+                MemoryStream rootstream = new MemoryStream();
+                datei.Position = 0;
+                long anfang = datei.lese_int64();
+                datei.Position = anfang;
+                datei.lese_stream(rootstream);
+                rootstream.Position = 0;
+                lese_aus_stream(new StreamUtil(rootstream));
+            }
+            finally
+            {
+                datei.Close();
+            }
         }
 
         public void speichern()

@@ -112,7 +112,14 @@ namespace RTRSP2
                 Ordner o = new Ordner();
                 o.lese_aus_stream(u,m,version);
                 o.Vater = this;
-                Unterordner.Add(o.Name.ToUpper(), o);
+                if (!Unterordner.ContainsKey(o.Name.ToUpper()))
+                {
+                    Unterordner.Add(o.Name.ToUpper(), o);
+                }
+                else
+                {
+                    System.Console.WriteLine("Einen Ordner gibt es doppelt: " + Name + "/" + o.Name);
+                }
             }
         }
         private Dictionary<String, Ordner> unterordner = new Dictionary<string,Ordner>();
