@@ -84,8 +84,8 @@ namespace RTRSP2
             get { return factor_fenster_größe; }
             set
             {
-                neues_fenster();
                 factor_fenster_größe = value;
+                neues_fenster();
             }
         }
 
@@ -234,6 +234,8 @@ namespace RTRSP2
                 foreach (Kartenobjekt ko in Spiel.Aktuelle_karte.Objektliste.Values)
                 {
                     Bitmap bmp = Spiel.Grafikliste.grafik_holen(ko.Name, ko.Status, 0);
+                    if (bmp == null)
+                        continue;
 
                     int l = Feld_größe;
                     Vector pos = new Vector(fenster_position);
@@ -270,7 +272,8 @@ namespace RTRSP2
                         Vector pos_gebäude = x.Position;
                         Vector pos_fenster = feld_nach_fensterpixel(ko.Position);
                         Vector pos_gesamt = pos_gebäude + pos_fenster;
-                        zeichne_bitmap(bmp, pos_gesamt.toPoint());
+                        if (bmp != null)
+                            zeichne_bitmap(bmp, pos_gesamt.toPoint());
                     }
                 }
 
@@ -364,7 +367,8 @@ namespace RTRSP2
 
         public virtual void schreibe(String text, System.Drawing.Point pos)
         {
-            g.DrawString(text, new System.Drawing.Font("Arial",12), Brushes.Black, pos);
+            using (System.Drawing.Font schrift = new System.Drawing.Font("Arial",12))
+                g.DrawString(text, schrift, Brushes.Black, pos);
         }
 
 
@@ -626,8 +630,9 @@ namespace RTRSP2
         #region Mausklick
         protected override void OnMouseDoubleClick(MouseEventArgs e)
         {
+            base.OnMouseDoubleClick(e);
             System.Drawing.Point feld = hole_feld_an_bildpunkt(new System.Drawing.Point(e.X, e.Y)).abrunden().toPoint();
-            if (Spiel.Aktuelle_karte.ist_feld_auf_karte(feld))
+            if (Spiel != null && Spiel.Aktuelle_karte != null && Spiel.Aktuelle_karte.ist_feld_auf_karte(feld))
             {
                 if (Feld_Mausdoppelklick != null)
                 {

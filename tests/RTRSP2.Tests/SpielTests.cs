@@ -1,5 +1,8 @@
+using System;
 using System.Drawing;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 namespace RTRSP2.Tests
@@ -29,8 +32,13 @@ namespace RTRSP2.Tests
                 Assert.Equal(1400 + 200, erster.Quarz);
                 tisch.ok();
 
-                // eine Mine: erst eine Baustelle, nach der Bauzeit die Mine
+                // ein Klick rechts neben das Raster des Baumenüs wählt kein Gebäude der nächsten Zeile
                 Point mine = tisch.freies_feld(erster, "Mine", haus.X + 3);
+                tisch.klicke_menü(0, new Point(4 * 32, 5));
+                tisch.klicke_feld(mine);
+                Assert.Null(erster.Karte.hole_feld(mine).Objekt);
+
+                // eine Mine: erst eine Baustelle, nach der Bauzeit die Mine
                 tisch.klicke_menü(0, 0);
                 tisch.klicke_feld(mine);
                 Assert.IsType<Kleine_Baustelle>(erster.Karte.hole_feld(mine).Objekt);
@@ -46,6 +54,15 @@ namespace RTRSP2.Tests
                 Assert.IsType<Mine>(erster.Karte.hole_feld(mine).Objekt);
                 Assert.Equal(4, tisch.Spiel.Spiellogik.Rundenanzahl);
                 Assert.Equal(1300 + 200 + 200 + 200 + 100, erster.Quarz);
+
+                // ohne geladene Grafik der Mine wird die Karte trotzdem gezeichnet
+                tisch.Spiel.Grafikliste.Bilder.Remove("Mine");
+                Exception fehler = null;
+                ThreadExceptionEventHandler melden = (s, e) => fehler = e.Exception;
+                Application.ThreadException += melden;
+                tisch.klicke_feld(haus);
+                Application.ThreadException -= melden;
+                Assert.Null(fehler);
             }
         }
 

@@ -63,8 +63,12 @@ namespace RTRSP2.Tests
         /// </summary>
         public void klicke_menü(int menü, int nr)
         {
-            Befehlsmenü befehlsmenü = finde<Befehlsmenü>(Hauptformular.Spielformular).ElementAt(menü);
-            klicke(befehlsmenü, new Point(nr % 4 * 32 + 5, nr / 4 * 32 + 5));
+            klicke_menü(menü, new Point(nr % 4 * 32 + 5, nr / 4 * 32 + 5));
+        }
+
+        public void klicke_menü(int menü, Point pixel)
+        {
+            klicke(finde<Befehlsmenü>(Hauptformular.Spielformular).ElementAt(menü), pixel);
         }
 
         public void wähle_karte(int id)

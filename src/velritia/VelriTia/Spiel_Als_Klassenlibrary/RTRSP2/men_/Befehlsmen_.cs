@@ -109,7 +109,7 @@ namespace RTRSP2
 
                 Point feld = new Point(x, y);
 
-                if (befehle.Count > nr)
+                if (befehle.Count > nr && x < anzahl_kästchen.X)
                 {
                     befehle[nr].ausführen(feld);
 
@@ -165,7 +165,7 @@ namespace RTRSP2
                     int y = (e.Y - verschiebung.toPoint().Y) / größe.Y;
                     int nr = y * anzahl_kästchen.X + x;
                     Point zahl = new Point(x, y);
-                    if (befehle.Count > nr && nr >= 0) Infotext.Text = befehle[nr].Infotext;
+                    if (befehle.Count > nr && nr >= 0 && x < anzahl_kästchen.X) Infotext.Text = befehle[nr].Infotext;
                     else Infotext.Text = "";
                 }
             }
@@ -203,14 +203,16 @@ namespace RTRSP2
                      index++;
                  }
              }
+             Pen stift = new Pen(ForeColor);
              for (int y = 0; y <= anzahl_kästchen.Y; y++)
              {
-                 e.Graphics.DrawLine(new Pen(ForeColor), 0, y * größe.Y + verschiebung.toPoint().Y, anzahl_kästchen.X * größe.X + verschiebung.toPoint().X, y * größe.Y + verschiebung.toPoint().Y);
+                 e.Graphics.DrawLine(stift, 0, y * größe.Y + verschiebung.toPoint().Y, anzahl_kästchen.X * größe.X + verschiebung.toPoint().X, y * größe.Y + verschiebung.toPoint().Y);
              }
              for (int x = 0; x <= anzahl_kästchen.X; x++)
              {
-                 e.Graphics.DrawLine(new Pen(ForeColor), x * größe.X + verschiebung.toPoint().X, verschiebung.toPoint().Y, x * größe.X + verschiebung.toPoint().X, anzahl_kästchen.Y * größe.Y + verschiebung.toPoint().Y);
+                 e.Graphics.DrawLine(stift, x * größe.X + verschiebung.toPoint().X, verschiebung.toPoint().Y, x * größe.X + verschiebung.toPoint().X, anzahl_kästchen.Y * größe.Y + verschiebung.toPoint().Y);
              }
+             stift.Dispose();
 
         }
 
