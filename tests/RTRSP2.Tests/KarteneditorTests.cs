@@ -25,7 +25,7 @@ namespace RTRSP2.Tests
 
         private static ToolStripItem knopf(Karteneditor editor, string text)
         {
-            return editor.Controls.OfType<ToolStripContainer>().First().TopToolStripPanel.Controls.OfType<ToolStrip>().First().Items.Cast<ToolStripItem>().First(k => k.Text == text);
+            return editor.Controls.OfType<ToolStripContainer>().First().TopToolStripPanel.Controls.OfType<ToolStrip>().First().Items.Cast<ToolStripItem>().First(k => k.Text == text || k.Name == text);
         }
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace RTRSP2.Tests
         /// <summary>
         /// Beantwortet das nächste Eingabefenster mit dem Text oder bricht es ab (null).
         /// </summary>
-        private static void antworte(string text)
+        private static Timer antworte(string text)
         {
             Timer timer = new Timer();
             timer.Interval = 50;
@@ -53,6 +53,26 @@ namespace RTRSP2.Tests
                 fenster.Controls.OfType<Button>().First(b => b.Text == (text == null ? "Abbrechen" : "OK")).PerformClick();
             };
             timer.Start();
+            return timer;
+        }
+
+        /// <summary>
+        /// Schließt die nächste Meldung (MessageBox).
+        /// </summary>
+        internal static Timer bestätige_meldung()
+        {
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += (s, e) =>
+            {
+                Form meldung = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (meldung == null)
+                    return;
+                timer.Dispose();
+                meldung.Close();
+            };
+            timer.Start();
+            return timer;
         }
 
         private static string landschaft(Karte karte)
@@ -167,6 +187,30 @@ namespace RTRSP2.Tests
                 knopf(editor, "toolStripButton1").PerformClick();
                 Assert.Empty(karte.Objektliste);
                 Assert.Equal(new Point(4, 7), karte.hole_feld(new Point(4, 7)).Position);
+            }
+        }
+
+        [Fact]
+        public void Ohne_Karte_stürzen_Doppelklick_Speichern_und_neue_Karte_mit_falscher_Größe_nicht_ab()
+        {
+            Daten.ins_arbeitsverzeichnis();
+            using (Hauptformular hauptformular = new Hauptformular())
+            {
+                Karteneditor editor = öffne_editor(hauptformular);
+                DirectX_Spielfeld spielfeld = editor.Controls.OfType<ToolStripContainer>().First().ContentPanel.Controls.OfType<DirectX_Spielfeld>().First();
+                bool doppelklick = false;
+                spielfeld.MouseDoubleClick += (s, e) => doppelklick = true;
+                typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(spielfeld, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 10, 10, 0) });
+                Assert.True(doppelklick);
+
+                using (antworte("Ohne_Karte"))
+                    knopf(editor, "Speichern").PerformClick();
+                Assert.False(File.Exists("Data/Ohne_Karte.rdf"));
+
+                knopf(editor, "toolStripTextBox1").Text = "";
+                using (bestätige_meldung())
+                    knopf(editor, "toolStripButton1").PerformClick();
+                Assert.Null(editor.Spiel);
             }
         }
     }

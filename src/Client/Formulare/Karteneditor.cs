@@ -29,12 +29,19 @@ namespace RTRSP2.Formulare
 
         private void toolStripButton1_Click(object sender, EventArgs e)
         {
+            int breite, höhe;
+            if (!int.TryParse(toolStripTextBox1.Text, out breite) || !int.TryParse(toolStripTextBox2.Text, out höhe) || breite < 0 || höhe < 0)
+            {
+                MessageBox.Show("Sie müssen für die Größe Zahlen ab 0 eingeben");
+                return;
+            }
+
             if (this.Spiel == null)
             {
                 spiel_erzeugen();
             }
 
-            this.Spiel.Aktuelle_karte.neue_karte_erzeugen((int)int.Parse(toolStripTextBox1.Text), (int)int.Parse(toolStripTextBox2.Text));
+            this.Spiel.Aktuelle_karte.neue_karte_erzeugen(breite, höhe);
             bebaubare_felder.Text = this.Spiel.Aktuelle_karte.berechne_bebaubare_felder().ToString();
             editor.neues_fenster();
             editor.Mittelpunkt = new Vector(this.Spiel.Aktuelle_karte.Größe.X / 2, this.Spiel.Aktuelle_karte.Größe.Y / 2);
@@ -83,10 +90,7 @@ namespace RTRSP2.Formulare
             wasser.Checked = typ == Landschaftstyp.wasser;
             matsch.Checked = typ == Landschaftstyp.matsch;
             gebirge.Checked = typ == Landschaftstyp.gebirge;
-            if (typ == Landschaftstyp.objekt)
-            {
-                aktualisier_knöpfe_der_objekte();
-            }
+            aktualisier_knöpfe_der_objekte();
         }
 
         private void toolStripButton2_Click(object sender, EventArgs e)
@@ -249,6 +253,11 @@ namespace RTRSP2.Formulare
 
         private void speichern_Click(object sender, EventArgs e)
         {
+            if (this.Spiel == null || !this.Spiel.Aktuelle_karte.Geladen)
+            {
+                return;
+            }
+
             string name = Multifileeditor.Eingabefenster.eingabe("Kartenname", "Bitte geben Sie den Kartennamen an", "");
             if (string.IsNullOrEmpty(name))
             {
@@ -309,7 +318,7 @@ namespace RTRSP2.Formulare
         {
             foreach (ToolStripButton tb in gebäude)
             {
-                tb.Checked = tb.Text == objekt.Name;
+                tb.Checked = typ == Landschaftstyp.objekt && tb.Text == objekt.Name;
             }
         }
 
@@ -330,7 +339,7 @@ namespace RTRSP2.Formulare
 
         private void objekte_löschen_Click(object sender, EventArgs e)
         {
-            typ = Landschaftstyp.objekt_löschen;
+            Typ = Landschaftstyp.objekt_löschen;
         }
     }
 }
