@@ -80,7 +80,7 @@ namespace RTRSP2.Formulare
             neuerSpieler.Karte = karte;
             neuerSpieler.Ist_bereit = bereit;
             neuerSpieler.Quarz = quarz;
-            
+            neuerSpieler.informationen_geändert += new EventHandler(Spielerinformationen_informationen_geändert);
 
             if (Spielerliste_geändert != null)
             {

@@ -156,6 +156,10 @@ namespace RTRSP2.Formulare
                 {
                       MessageBox.Show("Sie müssen einen Zahlenwert eingeben");
                 }
+                catch (OverflowException)
+                {
+                      MessageBox.Show("Der Zahlenwert ist zu groß");
+                }
                 finally
                 {
                       geld.Text = Spielerinformationen.Quarz.ToString();
@@ -171,7 +175,7 @@ namespace RTRSP2.Formulare
                   e.Handled = false;
                   return;
             }
-            if (e.KeyChar == '0')
+            if (e.KeyChar == '0' || e.KeyChar == '\b')
             {
                   e.Handled = false;
                   return;
