@@ -74,9 +74,13 @@ namespace RTRSP2
                         int test;
                         dxDevice.CheckCooperativeLevel(out test);
                         MessageBox.Show(((ResultCode)test).ToString());
-                        dxDevice = new Microsoft.DirectX.Direct3D.Device(
-                            0, Microsoft.DirectX.Direct3D.DeviceType.Hardware, this,
-                            CreateFlags.HardwareVertexProcessing | CreateFlags.PureDevice, presParams);
+                        // Das neue Gerät bekommt dieselbe Einrichtung wie das erste, die Texturen werden neu erzeugt
+                        dxDevice.Dispose();
+                        InitialisiereD3D();
+                        List<Bitmap> bilder = new List<Bitmap>(texturen.Keys);
+                        texturen.Clear();
+                        foreach (Bitmap bmp in bilder)
+                            Grafikliste_Bild_laden(this, new Grafikliste.Bildladen_ereignis_args(bmp));
                 }
             }
         }
@@ -242,9 +246,11 @@ namespace RTRSP2
             Bitmap gefüllt = new Bitmap(1, 1);
             System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(gefüllt);
             g.Clear(Color.FromArgb(181, 230, 29));
+            g.Dispose();
 
             MemoryStream ms1 = new MemoryStream();
             gefüllt.Save(ms1, System.Drawing.Imaging.ImageFormat.Bmp);
+            gefüllt.Dispose();
             ms1.Position = 0;
 
             stabilitätsbalken = TextureLoader.FromStream(dxDevice, ms1);
