@@ -108,7 +108,8 @@ namespace RTRSP2.Formulare.Multifileeditor
 		{
 			if (openFileDialog1.ShowDialog() == DialogResult.OK)
 			{
-				Bitmap bmp = new Bitmap(openFileDialog1.FileName);
+				// aus einer Kopie im Speicher laden, damit die Datei nicht gesperrt bleibt
+				Bitmap bmp = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(openFileDialog1.FileName)));
 				Bilddatei b = (Bilddatei)Hauptformular.Multifile_Editor.ordner.SelectedNode.Tag;
 				b.Bild = bmp;
 				b.Geändert = true;
