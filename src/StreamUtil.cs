@@ -275,13 +275,15 @@ namespace RTRSP2
         }
 
         /// <summary>
-        /// liest anzahl Bytes nach b, auch wenn der Stream sie in kleinen Stücken liefert; endet er vorher, bleibt der Rest 0
+        /// liest anzahl Bytes nach b, auch wenn der Stream sie in kleinen Stücken liefert; endet er vorher, gibt es eine EndOfStreamException
         /// </summary>
         private void lese_voll(byte[] b, int anzahl)
         {
-            for (int gelesen = 0, n = 1; gelesen < anzahl && n > 0; gelesen += n)
+            for (int gelesen = 0, n; gelesen < anzahl; gelesen += n)
             {
                 n = this.stream.Read(b, gelesen, anzahl - gelesen);
+                if (n == 0)
+                    throw new EndOfStreamException();
             }
         }
 

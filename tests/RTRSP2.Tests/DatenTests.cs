@@ -77,6 +77,7 @@ namespace RTRSP2.Tests
             l.lese_stream(gelesen);
             Assert.Equal(block, gelesen.ToArray());
             Assert.Equal(42, l.lese_int32());
+            Assert.Throws<EndOfStreamException>(() => l.lese_int32());
         }
 
         [Fact]
