@@ -42,7 +42,9 @@ namespace RTRSP2.KI
         #region Runde starten
         public void mache_runde()
         {
-            while (Spieler.Spielerinformationen.Noch_zu_setzende_Haupthäuser > 0)
+            // ohne Bauplatz für ein Haupthaus bleibt es ungesetzt
+            while (Spieler.Spielerinformationen.Noch_zu_setzende_Haupthäuser > 0
+                && hole_bebaubare_felder((Gebäude)Spieler.Spiellogik.Objekttypen[new Haupthaus().Name]).Count > 0)
             {
                 setze_haupthaus();
             }
@@ -66,13 +68,13 @@ namespace RTRSP2.KI
                 if (best_bewertete_ausgabe is Bewertetes_Gebäude)
                 {
                     bestes_gebäude = ((Bewertetes_Gebäude)best_bewertete_ausgabe).Gebäudetyp;
-                    if (Spieler.Quarz >= bestes_gebäude.Kosten)
+                    if (Spieler.Quarz >= bestes_gebäude.Kosten && hole_bebaubare_felder(bestes_gebäude).Count > 0)
                     {
                         position_des_besten = suche_guten_platz(bestes_gebäude);
 
                         Spieler.baue_gebäude(bestes_gebäude, position_des_besten);
                     }
-                    else
+                    else // zu wenig Quarz oder kein Platz für das beste Gebäude
                     {
                         pleite = true;
                     }
@@ -96,6 +98,9 @@ namespace RTRSP2.KI
                     break;
                 case "Haupthaus":
                     bewertungsfunktion = this.bewertungsfunktion_haupthaus;
+                    break;
+                default: // ein zufälliger Platz wie für die Mine
+                    bewertungsfunktion = this.bewertungsfunktion_mine;
                     break;
             }
             List<Bewertetes_Feld> bewertete_felder =
