@@ -67,5 +67,26 @@ namespace RTRSP2.Tests
             felder.Sort();
             Assert.Equal(0.7f, felder[0].Wert);
         }
+
+        /// <summary>
+        /// Kommt ein Spieler hinzu, lädt A dessen Karte an den Index seiner Spielerid nach; eine Datei, die keine Karte ist, bleibt ungeladen.
+        /// </summary>
+        [Fact]
+        public void Gegnerische_Karten_werden_nachgeladen()
+        {
+            Spiel spiel = Daten.neues_spiel();
+            Spiellogik spiellogik = spiel.Spiellogik;
+            Spieler a = new Spieler(spiellogik), b = new Spieler(spiellogik);
+            a.Karte.lade_rdf_karte(spiel.Dateisystem, "/Karten/Map", a);
+            b.Karte.lade_rdf_karte(spiel.Dateisystem, "/Karten/Map2", b);
+            spiellogik.Spielerliste.Add(a);
+            spiellogik.gegnerische_karten_nachladen(a);
+            spiellogik.Spielerliste.Add(b);
+            spiellogik.gegnerische_karten_nachladen(a);
+
+            Assert.Same(a.Karte, a.Karten[0]);
+            Assert.Equal("/Karten/Map2", a.Karten[1].Pfad);
+            Assert.False(new Karte(spiel.Dateisystem, "/Gebäude/Mine/Eigenschaften", a, true).Geladen);
+        }
     }
 }

@@ -404,7 +404,7 @@ namespace RTRSP2
             {
                 lade_alte_karte(karte, spieler);
             }
-            if (objekte_entfernen)
+            if (objekte_entfernen && geladen)
             {
                 entferne_alle_objekte();
             }
@@ -769,7 +769,8 @@ namespace RTRSP2
         public bool vergleich(int FieldX, int FieldY, int eigenes)
         {
             bool typ = false;
-            if (((eigenes / bilderproland)) == (getField(FieldX, FieldY) / bilderproland))
+            // Gruppen 1-13, 14-26, 27-39; 0 (auch außerhalb der Karte) gehört zu keiner
+            if (((eigenes + bilderproland - 1) / bilderproland) == ((getField(FieldX, FieldY) + bilderproland - 1) / bilderproland))
             { typ = true; };
             return typ;
         }

@@ -216,7 +216,7 @@ namespace RTRSP2
         /// <param name="spieler"></param>
         public void gegnerische_karten_nachladen(Spieler spieler)
         {
-            int spielerid = 0;
+            int spielerid = spieler.Karten.Count;
             while (spieler.Karten.Count < Spielerliste.Count)
             {
 
