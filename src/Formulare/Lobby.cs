@@ -430,6 +430,8 @@ namespace RTRSP2.Formulare
 
 
             schreibe_objekteigenschaften(su);
+            // zum Schluss eine Zeile, die der Empfänger nach den Eigenschaften liest und ausgibt
+            su.schreibe_string_unicode("Ende der Objekteigenschaften");
 
             Netzwerk.sende_nachricht("objekteigenschaften " + su.Length);
 

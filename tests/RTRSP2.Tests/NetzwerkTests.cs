@@ -166,6 +166,43 @@ namespace RTRSP2.Tests
         }
 
         /// <summary>
+        /// A sendet an einen Client, der nicht liest, und währenddessen tritt ein zweiter bei: geht der erste, endet das Senden ohne Fehler.
+        /// </summary>
+        [Fact]
+        public void Beitreten_während_A_sendet()
+        {
+            TcpListener frei = new TcpListener(IPAddress.Loopback, 0);
+            frei.Start();
+            int port = ((IPEndPoint)frei.LocalEndpoint).Port;
+            frei.Stop();
+            RTRSP2.NETZWERK.Netzwerk a = new RTRSP2.NETZWERK.Netzwerk("127.0.0.1", port);
+            int verbunden = 0;
+            a.verbunden += (s, e) => Interlocked.Increment(ref verbunden);
+            a.start_server();
+            TcpClient erster = null, zweiter = new TcpClient();
+            try
+            {
+                // bis der Server-Thread lauscht
+                warte_bis(() => { try { erster = new TcpClient("127.0.0.1", port); } catch (SocketException) { } return erster != null; });
+                warte_bis(() => verbunden == 1);
+                Exception fehler = null;
+                Thread senden = new Thread(() => { try { a.sende_bytes(new byte[64 << 20]); } catch (Exception ex) { fehler = ex; } }) { IsBackground = true };
+                senden.Start();
+                Thread.Sleep(500);
+                zweiter.Connect("127.0.0.1", port);
+                warte_bis(() => verbunden == 2);
+                erster.Close();
+                zweiter.Close();
+                Assert.True(senden.Join(10000));
+                Assert.Null(fehler);
+            }
+            finally
+            {
+                a.beende_thread();
+            }
+        }
+
+        /// <summary>
         /// A startet den Server (nur auf 127.0.0.1, auf einem freien Port), B tritt über Netzwerkbeitreten bei.
         /// </summary>
         private static void verbinden(Hauptformular a, Hauptformular b)

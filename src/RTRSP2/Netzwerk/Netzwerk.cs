@@ -78,11 +78,18 @@ namespace RTRSP2.NETZWERK
             while (!beenden)
             {
                 // NetworkStreams abfragen nach Nachrichten
-                foreach (NetworkStream stream in ns)
+                foreach (NetworkStream stream in hole_streams())
                 {
                     if (stream != null && stream.DataAvailable)
                     {
-                        receive(stream, buffer);
+                        try
+                        {
+                            receive(stream, buffer);
+                        }
+                        catch (IOException)
+                        {
+                            // der Client hat die Verbindung abgebrochen; der Server bedient die anderen weiter
+                        }
                     }
                 }
 
@@ -90,7 +97,8 @@ namespace RTRSP2.NETZWERK
                 if (server.Pending())
                 {
                     TcpClient client = server.AcceptTcpClient();
-                    ns.Add(client.GetStream());
+                    lock (ns)
+                        ns.Add(client.GetStream());
 
                     ist_verbunden = true;
                     Verbunden_Args e = new Verbunden_Args(client.Client.RemoteEndPoint.ToString());
@@ -104,6 +112,22 @@ namespace RTRSP2.NETZWERK
                 // ein wenig warten
                 Thread.Sleep(1000);
             }
+            // Port und Verbindungen freigeben
+            server.Stop();
+            foreach (NetworkStream stream in hole_streams())
+            {
+                if (stream != null)
+                    stream.Close();
+            }
+        }
+
+        /// <summary>
+        /// Eine Kopie der Streams, damit andere Threads beitreten und deaktivieren können, während sie durchlaufen wird
+        /// </summary>
+        private NetworkStream[] hole_streams()
+        {
+            lock (ns)
+                return ns.ToArray();
         }
 
         public long Binärmodus
@@ -187,11 +211,13 @@ namespace RTRSP2.NETZWERK
         /// </summary>
         private void client()
         {
+            TcpClient client = null;
             try
             {
                 ist_server = false;
-                TcpClient client = new TcpClient(host, port);
-                ns.Add(client.GetStream());
+                client = new TcpClient(host, port);
+                lock (ns)
+                    ns.Add(client.GetStream());
 
                 // für den Status
                 ist_verbunden = true;
@@ -216,6 +242,11 @@ namespace RTRSP2.NETZWERK
             {
                 sende_exception(ex);
             }
+            finally
+            {
+                if (client != null)
+                    client.Close();
+            }
         }
         private void binärereignis()
         {
@@ -232,7 +263,7 @@ namespace RTRSP2.NETZWERK
             Console.WriteLine("Sende Nachricht: " + DateTime.Now.ToString() + " " + nachricht);
             nachricht += '\n';
             byte[] buffer = Encoding.Unicode.GetBytes(nachricht);
-            foreach (NetworkStream n in ns)
+            foreach (NetworkStream n in hole_streams())
             {
                 try
                 {
@@ -288,7 +319,7 @@ namespace RTRSP2.NETZWERK
 
         public void sende_bytes(byte[] bytes)
         {
-            foreach (NetworkStream n in ns)
+            foreach (NetworkStream n in hole_streams())
             {
                 if (n == null)
                     continue;
@@ -345,7 +376,8 @@ namespace RTRSP2.NETZWERK
 
         public void deaktiviere_client_nr(int nr)
         {
-            ns[nr] = null;
+            lock (ns)
+                ns[nr] = null;
         }
 
         public bool Ist_server
