@@ -141,10 +141,7 @@ namespace RTRSP2
         }
         private int vergleiche_Abwehrmodell(Abwehrmodell a, Abwehrmodell b)
         {
-        	if (a.Score > b.Score)
-        		return -1;
-        	else
-        		return 1;
+        	return b.Score.CompareTo(a.Score);
         }
         public override void rakete_abwehren(List<Abwehrmodell> abwehrmodell)
         {

@@ -110,6 +110,7 @@ namespace RTRSP2
 
                     letzteposition = nächsteposition;
                 }
+                a.länge += (letzteposition - a.bezierpunkt(1)).betrag();
                 float ankommanstart = (angriffsrakete.startposition - p2).betrag();
 
                 a.startzeitpunkt = ankommanstart / geschwindigkeit - a.länge / abwehr_geschw;
