@@ -41,19 +41,11 @@ namespace RTRSP2.Tests
         /// </summary>
         private static Timer antworte(string text)
         {
-            Timer timer = new Timer();
-            timer.Interval = 50;
-            timer.Tick += (s, e) =>
+            return beim_nächsten_fenster(() => Application.OpenForms.OfType<Eingabefenster>().FirstOrDefault(), fenster =>
             {
-                Form fenster = Application.OpenForms.OfType<Eingabefenster>().FirstOrDefault();
-                if (fenster == null)
-                    return;
-                timer.Dispose();
                 fenster.Controls.OfType<TextBox>().First().Text = text;
                 fenster.Controls.OfType<Button>().First(b => b.Text == (text == null ? "Abbrechen" : "OK")).PerformClick();
-            };
-            timer.Start();
-            return timer;
+            });
         }
 
         /// <summary>
@@ -61,15 +53,23 @@ namespace RTRSP2.Tests
         /// </summary>
         internal static Timer bestätige_meldung()
         {
+            return beim_nächsten_fenster(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm"), meldung => meldung.Close());
+        }
+
+        /// <summary>
+        /// Ein modales Fenster hält den Aufrufer an: ein Timer wartet, bis es offen ist, und bedient es dann einmal.
+        /// </summary>
+        private static Timer beim_nächsten_fenster(Func<Form> finde, Action<Form> bedienen)
+        {
             Timer timer = new Timer();
             timer.Interval = 50;
             timer.Tick += (s, e) =>
             {
-                Form meldung = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                if (meldung == null)
+                Form fenster = finde();
+                if (fenster == null)
                     return;
                 timer.Dispose();
-                meldung.Close();
+                bedienen(fenster);
             };
             timer.Start();
             return timer;
