@@ -34,9 +34,10 @@ namespace RTRSP2.Tests
 
                 // ein Klick rechts neben das Raster des Baumenüs wählt kein Gebäude der nächsten Zeile
                 Point mine = tisch.freies_feld(erster, "Mine", haus.X + 3);
+                Kartenobjekt vorher = erster.Karte.hole_feld(mine).Objekt;
                 tisch.klicke_menü(0, new Point(4 * 32, 5));
                 tisch.klicke_feld(mine);
-                Assert.Null(erster.Karte.hole_feld(mine).Objekt);
+                Assert.Same(vorher, erster.Karte.hole_feld(mine).Objekt);
 
                 // eine Mine: erst eine Baustelle, nach der Bauzeit die Mine
                 tisch.klicke_menü(0, 0);
