@@ -11,14 +11,12 @@ namespace RTRSP2
         public Baum(int Status)
         {
             this.Status = Status;
-            int[] lt = new int[1] { 0 };
-            Landschaftstypen = lt;
+            Landschaftstypen = new int[] { 0 };
         }
 
         public Baum()
         {
-            int[] lt = new int[1] { 0 };
-            Landschaftstypen = lt;
+            Landschaftstypen = new int[] { 0 };
 
             if (r == null)
                 r = new Random();

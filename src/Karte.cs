@@ -261,7 +261,7 @@ namespace RTRSP2
             }
             else if (nr <= 117)
             {
-                LandschaftsBild = (int)Math.Ceiling((double)(nr / 3f));
+                LandschaftsBild = (int)Math.Ceiling(nr / 3f);
                 if (nr >= 13 && nr <= 15) Variation = nr - 13;
                 if (nr >= 52 && nr <= 54) Variation = nr - 52;
                 if (nr >= 91 && nr <= 93) Variation = nr - 91;

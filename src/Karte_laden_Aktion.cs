@@ -30,8 +30,7 @@ namespace RTRSP2
         /// <param name="karte">zu schickende Karte</param>
         public Karte_laden_Aktion(Karte karte)
         {
-            StreamUtil su = new StreamUtil(this.Karte);
-            karte.schreibe_in_stream(su);
+            karte.schreibe_in_stream(new StreamUtil(this.Karte));
         }
 
         public override Aktion erzeugen()
