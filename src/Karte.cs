@@ -342,9 +342,9 @@ namespace RTRSP2
                     {
                         if (zufall.Next(100) < 20)
                         {
-                            Kartenobjekt geb = (Kartenobjekt)spieler.Spiellogik.Objekttypen["Baum"].erzeugen();
-                            geb.Position = new Point(x, y);
-                            objekt_eintragen(geb);
+                            Kartenobjekt baum = (Kartenobjekt)spieler.Spiellogik.Objekttypen["Baum"].erzeugen();
+                            baum.Position = new Point(x, y);
+                            objekt_eintragen(baum);
                         }
                     }
                 }
@@ -665,15 +665,15 @@ namespace RTRSP2
         /// Setzt die Landschaft der Felder um einen Punkt und passt die Übergänge sowie die Objekte auf den umliegenden Feldern an
         /// </summary>
         /// <param name="feld">der Mittelpunkt</param>
-        /// <param name="p">der Landschaftstyp</param>
+        /// <param name="landschaftstyp">der Landschaftstyp</param>
         /// <param name="größe">die Größe des Bereichs</param>
-        public void setze_feld(Point feld, int p,int größe)
+        public void setze_feld(Point feld, int landschaftstyp,int größe)
         {
-            if (p == 0) bilderanfang = 0;
-            if (p == 1) bilderanfang = 1;
-            if (p == 5) bilderanfang = 2 * bilderproland + 1;
+            if (landschaftstyp == 0) bilderanfang = 0;
+            if (landschaftstyp == 1) bilderanfang = 1;
+            if (landschaftstyp == 5) bilderanfang = 2 * bilderproland + 1;
 
-            if (p == 3) bilderanfang = bilderproland + 1;
+            if (landschaftstyp == 3) bilderanfang = bilderproland + 1;
             if (bilderanfang == standard)
             {
                 for (int i = größe / -2; i <= größe / 2; i++)
@@ -768,11 +768,11 @@ namespace RTRSP2
         /// <returns></returns>
         public bool vergleich(int FieldX, int FieldY, int eigenes)
         {
-            bool typ = false;
+            bool gleiche_gruppe = false;
             // Gruppen 1-13, 14-26, 27-39; 0 (auch außerhalb der Karte) gehört zu keiner
             if (((eigenes + bilderproland - 1) / bilderproland) == ((getField(FieldX, FieldY) + bilderproland - 1) / bilderproland))
-            { typ = true; };
-            return typ;
+            { gleiche_gruppe = true; };
+            return gleiche_gruppe;
         }
         #endregion
 
@@ -812,11 +812,11 @@ namespace RTRSP2
         private void schreibe_felder_in_stream(StreamUtil u)
         {
             u.schreibe_point(Größe);
-            foreach (Feld[] lx in Felder)
+            foreach (Feld[] spalte in Felder)
             {
-                foreach (Feld l in lx)
+                foreach (Feld feld in spalte)
                 {
-                    l.schreibe_in_stream(u);
+                    feld.schreibe_in_stream(u);
                 }
             }
         }
@@ -905,11 +905,11 @@ namespace RTRSP2
         public void entferne_alle_objekte()
         {
             objektliste.Clear();
-            foreach (Feld[] earr in Felder)
+            foreach (Feld[] spalte in Felder)
             {
-                foreach (Feld e in earr)
+                foreach (Feld feld in spalte)
                 {
-                    e.Objekt = null;
+                    feld.Objekt = null;
                 }
             }
         }
@@ -992,11 +992,11 @@ namespace RTRSP2
         {
             Gebäude g = new Gebäude();
             int bebaubare = 0;
-            foreach (Feld[] arr in Felder)
+            foreach (Feld[] spalte in Felder)
             {
-                foreach (Feld fld in arr)
+                foreach (Feld feld in spalte)
                 {
-                    if (g.ist_in_landschaftstypen(fld.Landschaft))
+                    if (g.ist_in_landschaftstypen(feld.Landschaft))
                     {
                         bebaubare++;
                     }
