@@ -5,7 +5,7 @@ namespace RTRSP2
 {
     public class Sortierbarer_Punkt:IComparable<Sortierbarer_Punkt>
     {
-        private int x, y, g;
+        private int x, y, größe;
         public int X
         {
             get { return x; }
@@ -18,19 +18,19 @@ namespace RTRSP2
             set { y = value; }
         }
 
-        public Sortierbarer_Punkt(Point p, int g)
+        public Sortierbarer_Punkt(Point p, int größe)
         {
             
             X = p.X;
             Y = p.Y;
-            G = g;
+            Größe = größe;
         }
 
-        public Sortierbarer_Punkt(int x, int y, int g)
+        public Sortierbarer_Punkt(int x, int y, int größe)
         {
             X = x;
             Y = y;
-            G = g;
+            Größe = größe;
         }
 
         public int CompareTo(Sortierbarer_Punkt other)
@@ -39,23 +39,23 @@ namespace RTRSP2
             int andere = other.X + other.Y;
             if (andere == diese)
             {
-                if (other.G == G)
+                if (other.Größe == Größe)
                 {
                     return this.X - other.X;
                 }
                 else
                 {
-                    return this.G - other.G;
+                    return this.Größe - other.Größe;
 
                 }
             }
             return diese - andere;
         }
 
-        public int G
+        public int Größe
         {
-            get { return g; }
-            set { g = value; }
+            get { return größe; }
+            set { größe = value; }
         }
     }
 }
