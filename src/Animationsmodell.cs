@@ -30,9 +30,7 @@ namespace RTRSP2
             {
                 Vector a = (p1 - p0) * t + p0;
                 Vector b = (p2 - p1) * t + p1;
-                Vector f = (b - a) * t + a;
-
-                return f;
+                return (b - a) * t + a;
             }
         }
 
@@ -111,9 +109,9 @@ namespace RTRSP2
                     letzteposition = nächsteposition;
                 }
                 a.länge += (letzteposition - a.bezierpunkt(1)).betrag();
-                float ankommanstart = (angriffsrakete.startposition - p2).betrag();
+                float strecke_bis_treffpunkt = (angriffsrakete.startposition - p2).betrag();
 
-                a.startzeitpunkt = ankommanstart / geschwindigkeit - a.länge / abwehr_geschw;
+                a.startzeitpunkt = strecke_bis_treffpunkt / geschwindigkeit - a.länge / abwehr_geschw;
 
 
 
@@ -130,17 +128,17 @@ namespace RTRSP2
                 }
                 else
                 {
-                    bool from_empfangen = false;
-                    Kartenobjekt obj = spiel.Aktuelle_karte.hole_feld(modell.Abwehrobjektliste[r.Gebäude_nr].Position).Objekt;
-                    if (obj != null)
+                    bool gebäude_sichtbar = false;
+                    Kartenobjekt objekt = spiel.Aktuelle_karte.hole_feld(modell.Abwehrobjektliste[r.Gebäude_nr].Position).Objekt;
+                    if (objekt != null)
                     {
-                        if (obj is Gebäude)
+                        if (objekt is Gebäude)
                         {
-                            from_empfangen = true;
+                            gebäude_sichtbar = true;
                         }
                     }
 
-                    if (from_empfangen)
+                    if (gebäude_sichtbar)
                     {
                         a.anzeigezeitpunkt = a.startzeitpunkt;
                     }
@@ -150,9 +148,9 @@ namespace RTRSP2
                     }
 
                 }
-                if (max_abwehr_zeit < ankommanstart / geschwindigkeit)
+                if (max_abwehr_zeit < strecke_bis_treffpunkt / geschwindigkeit)
                 {
-                    max_abwehr_zeit = ankommanstart / geschwindigkeit;
+                    max_abwehr_zeit = strecke_bis_treffpunkt / geschwindigkeit;
                 }
                 if (startzeitpunkt > a.startzeitpunkt)
                 {
