@@ -19,18 +19,18 @@ namespace RTRSP2
         {
             add
             {
-                am = (EventHandler)Delegate.Combine(am, value);
+                ausführen_ereignis = (EventHandler)Delegate.Combine(ausführen_ereignis, value);
             }
             remove
             {
-                am = (EventHandler)Delegate.Remove(am, value);
+                ausführen_ereignis = (EventHandler)Delegate.Remove(ausführen_ereignis, value);
             }
         }
 
         /// <summary>
         /// onAusführen Event
         /// </summary>
-        private EventHandler am;
+        private EventHandler ausführen_ereignis;
         #endregion
         #region Konstruktoren
         /// <summary>
@@ -41,7 +41,7 @@ namespace RTRSP2
         public Gebäudebefehl(Bitmap bitmap, EventHandler ausführen)
         {
             Bitmap = bitmap;
-            am = ausführen;
+            ausführen_ereignis = ausführen;
         }
         /// <summary>
         /// erstellt einen neuen Befehl
@@ -52,7 +52,7 @@ namespace RTRSP2
         public Gebäudebefehl(Bitmap bitmap, string infotext, EventHandler ausführen)
         {
             Bitmap = bitmap;
-            am = ausführen;
+            ausführen_ereignis = ausführen;
             Infotext = infotext;
         }
         /// <summary>
@@ -70,8 +70,8 @@ namespace RTRSP2
         {
             base.ausführen(klick);
 
-            if (am != null)
-                am(this, new EventArgs());
+            if (ausführen_ereignis != null)
+                ausführen_ereignis(this, new EventArgs());
 
         }
         #endregion
