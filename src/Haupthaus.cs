@@ -96,7 +96,7 @@ namespace RTRSP2
 
             if (ausgefahren)
             {
-                schaden_nach_schadensfaktor = (int)Math.Ceiling((float)schaden_nach_schadensfaktor * schadensfaktor_Ausgefahren);
+                schaden_nach_schadensfaktor = (int)Math.Ceiling(schaden_nach_schadensfaktor * schadensfaktor_Ausgefahren);
             }
 
             base.schaden_nehmen(schaden_nach_schadensfaktor);
