@@ -105,9 +105,9 @@ namespace RTRSP2
             return typ.ki_anzahl_abwehrbarer_raketen();
         }
 
-        public override float ki_raketen_abwehrwahrscheinlichkeit_des_feldes(Point f)
+        public override float ki_raketen_abwehrwahrscheinlichkeit_des_feldes(Point feld)
         {
-            return typ.ki_raketen_abwehrwahrscheinlichkeit_des_feldes(f);
+            return typ.ki_raketen_abwehrwahrscheinlichkeit_des_feldes(feld);
         }
     }
 }

@@ -245,7 +245,7 @@ namespace RTRSP2
             Bauzeit = int.Parse(Eigenschaften["Bauzeit"]);
         }
 
-        public virtual float ki_raketen_abwehrwahrscheinlichkeit_des_feldes(System.Drawing.Point f)
+        public virtual float ki_raketen_abwehrwahrscheinlichkeit_des_feldes(System.Drawing.Point feld)
         {
             return 0;
         }

@@ -215,10 +215,10 @@ namespace RTRSP2
         {
             return anzahl_abwehrbarer_raketen;
         }
-        public override float ki_raketen_abwehrwahrscheinlichkeit_des_feldes(Point f)
+        public override float ki_raketen_abwehrwahrscheinlichkeit_des_feldes(Point feld)
         {
         	abwehr_verbessern();
-            return wahrscheinlichkeit_zum_abwehren_der_rakete(f);
+            return wahrscheinlichkeit_zum_abwehren_der_rakete(feld);
         }
     }
 }
