@@ -68,9 +68,9 @@ namespace RTRSP2
             get { return aktueller_spieler; }
             set {
                 aktueller_spieler = value;
-                if (aw != null)
+                if (aktueller_spieler_geändert != null)
                 {
-                    aw(this, new EventArgs());
+                    aktueller_spieler_geändert(this, new EventArgs());
                 }
             }
         }
@@ -90,20 +90,20 @@ namespace RTRSP2
         /// <returns>true, wenn die Runde beendet ist und die neue Runde anfängt</returns>
         public bool ende_der_runde()
         {
-            int num = Aktueller_spieler.Spielerinformationen.Spielerid;
-            int nextplayer = 0;
-            for (int i = num + 1; i < Spielerliste.Count; i++)
+            int aktuelle_spielerid = Aktueller_spieler.Spielerinformationen.Spielerid;
+            int nächste_spielerid = 0;
+            for (int i = aktuelle_spielerid + 1; i < Spielerliste.Count; i++)
             {
                 if (Spielerliste[i] != null && Spielerliste[i].Spielerinformationen.Typ.Typ == Spielertyp.Konstanten.lokaler_spieler)
                 {
-                    nextplayer = i;
+                    nächste_spielerid = i;
                     break;
                 }
             }
-            if (nextplayer == 0) { return true; } // Rundende
+            if (nächste_spielerid == 0) { return true; } // Rundende
             else
             {
-                Aktueller_spieler = Spielerliste[nextplayer];
+                Aktueller_spieler = Spielerliste[nächste_spielerid];
                 Aktueller_spieler.beginne_runde();
             }
             return false;
@@ -181,22 +181,20 @@ namespace RTRSP2
         private void eigenschaften_der_objekttypen_lesen()
         {
             Datei d;
-            Eigenschaftendatei e;
-            foreach (Objekt obj in Objekttypen.Values)
+            foreach (Objekt objekttyp in Objekttypen.Values)
             {
                 d = null;
-                if (obj is Gebäude)
+                if (objekttyp is Gebäude)
                 {
-                    d = Dateisystem.hole_datei("/Gebäude/" + obj.Name + "/Eigenschaften");
+                    d = Dateisystem.hole_datei("/Gebäude/" + objekttyp.Name + "/Eigenschaften");
                 }
-                else if (obj is Materialobjekte)
+                else if (objekttyp is Materialobjekte)
                 {
-                    d = Dateisystem.hole_datei("/Objekte/" + obj.Name + "/Eigenschaften");
+                    d = Dateisystem.hole_datei("/Objekte/" + objekttyp.Name + "/Eigenschaften");
                 }
                 if (d != null)
                 {
-                    e = (Eigenschaftendatei)d;
-                    obj.Eigenschaften = e.Eigenschaften;
+                    objekttyp.Eigenschaften = ((Eigenschaftendatei)d).Eigenschaften;
                 }
             }
         }
@@ -249,15 +247,15 @@ namespace RTRSP2
             return true;
         }
 
-        EventHandler aw;
+        EventHandler aktueller_spieler_geändert;
 
         /// <summary>
         /// wird geworfen, wenn der aktuelle Spieler geändert wird
         /// </summary>
         public event EventHandler Aktueller_Spieler_geändert
         {
-            add { aw += value; }
-            remove { aw -= value; }
+            add { aktueller_spieler_geändert += value; }
+            remove { aktueller_spieler_geändert -= value; }
         }
 
         /// <summary>
