@@ -304,8 +304,7 @@ namespace RTRSP2
         public int hole_gegnerischen_kartenindex(Karte karte)
         {
             zusuchende_karte = karte;
-            Predicate<Karte> verggl = ist_karte_gleich_aktuelle_karte;
-            return Karten.FindIndex(verggl);
+            return Karten.FindIndex(ist_karte_gleich_aktuelle_karte);
         }
 
         /// <summary>
