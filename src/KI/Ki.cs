@@ -276,7 +276,7 @@ namespace RTRSP2.KI
 
         private int angekommene_raketen(bool durchgekommene)
         {
-            int abgewehrte = 0;
+            int anzahl = 0;
             for (int i = Spieler.Abwehr_Modelle_Historie.Count - 5; i < Spieler.Abwehr_Modelle_Historie.Count; i++)
             {
                 if (i >= 0)
@@ -287,14 +287,14 @@ namespace RTRSP2.KI
                         {
                             if (!(durchgekommene) || abwehr.Kommt_durch)
                             {
-                                abgewehrte++;
+                                anzahl++;
                             }
                         }
                     }
                 }
             }
 
-            return abgewehrte;
+            return anzahl;
         }
 
         private float bewerte_mine()
