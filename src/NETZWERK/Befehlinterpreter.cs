@@ -15,7 +15,7 @@ namespace RTRSP2.NETZWERK
         /// </summary>
         public class Befehl
         {
-            private EventHandler<Ausführen_Args> ay;
+            private EventHandler<Ausführen_Args> ausführen_ereignis;
 
             /// <summary>
             /// Die Klasse dient zur Übergabe der Parameter bei ausgeführtem Befehl
@@ -72,8 +72,8 @@ namespace RTRSP2.NETZWERK
             /// </summary>
             public event EventHandler<Ausführen_Args> Ausführen
             {
-                add { ay += value; }
-                remove { ay -= value; }
+                add { ausführen_ereignis += value; }
+                remove { ausführen_ereignis -= value; }
             }
 
             /// <summary>
@@ -82,7 +82,7 @@ namespace RTRSP2.NETZWERK
             /// <param name="ausführen">EventHandler: "void ausführen_funktion(object sender, Befehl.Ausführen_Args args)</param>
             public Befehl(EventHandler<Ausführen_Args> ausführen)
             {
-                ay = ausführen;
+                ausführen_ereignis = ausführen;
             }
 
             /// <summary>
@@ -91,28 +91,28 @@ namespace RTRSP2.NETZWERK
             /// <param name="befehl">die einzelnen Parameter des Befehls, die im Args zurrückgegegen werden</param>
             public void ausführen(String[] befehl)
             {
-                String bn = befehl[0];
-                String[] b = new String[(befehl.Length - 1)];
+                String befehlsname = befehl[0];
+                String[] parameter = new String[(befehl.Length - 1)];
 
                 String allesamt = "";
 
-                System.Array.Copy(befehl, 1, b, 0, befehl.Length - 1);
+                System.Array.Copy(befehl, 1, parameter, 0, befehl.Length - 1);
 
-                foreach (String a in b)
+                foreach (String einzelparameter in parameter)
                 {
                     if (allesamt == "")
                     {
-                        allesamt += a;
+                        allesamt += einzelparameter;
                     }
                     else
                     {
-                        allesamt += " " + a;
+                        allesamt += " " + einzelparameter;
                     }
                 }
 
-                if (ay != null)
+                if (ausführen_ereignis != null)
                 {
-                    ay(this, new Ausführen_Args(bn, b, allesamt));
+                    ausführen_ereignis(this, new Ausführen_Args(befehlsname, parameter, allesamt));
                 }
 
             }
@@ -137,9 +137,7 @@ namespace RTRSP2.NETZWERK
         /// <param name="ausführen">der Event-Handler</param>
         public void neuer_befehl(String name, EventHandler<Befehl.Ausführen_Args> ausführen)
         {
-            Befehl b = new Befehl(ausführen);
-
-            befehle.Add(name, b);
+            befehle.Add(name, new Befehl(ausführen));
         }
     }
 }
