@@ -10,7 +10,7 @@ namespace RTRSP2.NETZWERK
 {
     public class Netzwerk
     {
-        ThreadStart thema;
+        ThreadStart threadstart;
         Thread thread;
 
         List<NetworkStream> ns = new List<NetworkStream>();
@@ -52,8 +52,8 @@ namespace RTRSP2.NETZWERK
         public void start_server()
         {
             // workthread erstellen
-            thema = new ThreadStart(server);
-            thread = new Thread(thema);
+            threadstart = new ThreadStart(server);
+            thread = new Thread(threadstart);
             thread.Start();
         }
         /// <summary>
@@ -283,8 +283,8 @@ namespace RTRSP2.NETZWERK
         public void start_client()
         {
             // workthread erstellen
-            thema = new ThreadStart(client);
-            thread = new Thread(thema);
+            threadstart = new ThreadStart(client);
+            thread = new Thread(threadstart);
             thread.Start();
         }
 
