@@ -138,8 +138,7 @@ namespace RTRSP2
                     {
                         a.schreibe_in_stream(su);
                     }
-                    long l = m.Length;
-                    netzwerk.sende_nachricht("abwehrmodell_senden " + l.ToString());
+                    netzwerk.sende_nachricht("abwehrmodell_senden " + m.Length.ToString());
                     netzwerk.sende_bytes(m.ToArray());
                 }
             }
