@@ -22,8 +22,7 @@ namespace RTRSP2
             tick = DateTime.Now - new TimeSpan(0, 0, 10);
 
 
-            Predicate<Nachricht> predicate = new Predicate<Nachricht>(nachricht_neuer);
-            nachrichtenliste = nachrichtenliste.FindAll(predicate);
+            nachrichtenliste = nachrichtenliste.FindAll(new Predicate<Nachricht>(nachricht_neuer));
 
 
             if (nachrichtenliste.Count < alte_anzahl)
