@@ -378,8 +378,7 @@ namespace RTRSP2.Formulare
                 
             }
 
-            string test = su.lese_string_unicode();
-            Console.WriteLine(test);
+            Console.WriteLine(su.lese_string_unicode());
 
         }
 
@@ -425,8 +424,7 @@ namespace RTRSP2.Formulare
             MemoryStream m = new MemoryStream();
             StreamUtil su = new StreamUtil(m);
 
-            int anzahl = anzahl_objekteigenschaften();
-            su.schreibe_int32(anzahl);
+            su.schreibe_int32(anzahl_objekteigenschaften());
 
 
             schreibe_objekteigenschaften(su);
@@ -524,8 +522,7 @@ namespace RTRSP2.Formulare
 
             Hauptformular.unterformular_anzeigen(Hauptformular.Spielformular);
 
-            int spielerid = Eigene_informationen.Spielerid;
-            spiel.Spiellogik.Aktueller_spieler = spiel.Spiellogik.Spielerliste[spielerid];
+            spiel.Spiellogik.Aktueller_spieler = spiel.Spiellogik.Spielerliste[Eigene_informationen.Spielerid];
 
             Hauptformular.Spielformular.initialisieren();
 
