@@ -319,10 +319,10 @@ namespace RTRSP2.Formulare
                 }
                 string[] split = s.Split(',');
                 
-                string spieltyp = split[1];
-                if (spieltyp != "K" && spieltyp != "H")
-                    spieltyp = "N";
-                Spielerliste.spieler_anlegen(split[0], new Spielertyp(spieltyp), split[2],bool.Parse(split[3]),int.Parse(split[4]));
+                string typkürzel = split[1];
+                if (typkürzel != "K" && typkürzel != "H")
+                    typkürzel = "N";
+                Spielerliste.spieler_anlegen(split[0], new Spielertyp(typkürzel), split[2],bool.Parse(split[3]),int.Parse(split[4]));
             }
 
             Spielerliste.hole_spieler(Eigene_informationen.Spielerid).Typ = Spielertyp.Lokaler_spieler;
@@ -532,13 +532,13 @@ namespace RTRSP2.Formulare
 
         public void sende_mitspielerliste()
         {
-            string spielerliste = "sende_mitspielerliste";
+            string nachricht = "sende_mitspielerliste";
 
             foreach (Spielerinformationen spielerinformationen in Spielerliste)
             {
                 if (spielerinformationen != null)
                 {
-                    spielerliste += " " + spielerinformationen.Name +
+                    nachricht += " " + spielerinformationen.Name +
                         "," + spielerinformationen.Typ.nach_kürzel() +
                         "," + spielerinformationen.Karte + 
                         "," + spielerinformationen.Ist_bereit.ToString() +
@@ -548,10 +548,10 @@ namespace RTRSP2.Formulare
                 }
                 else
                 {
-                    spielerliste += " -";
+                    nachricht += " -";
                 }
             }
-            Netzwerk.sende_nachricht(spielerliste);
+            Netzwerk.sende_nachricht(nachricht);
         }
 
 
