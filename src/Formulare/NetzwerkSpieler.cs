@@ -57,11 +57,11 @@ namespace RTRSP2.Formulare
         {
                   String[] dateien;
                   dateien = Directory.GetFiles("." + Path.DirectorySeparatorChar + "Data");
-                  foreach (String x in dateien)
+                  foreach (String pfad in dateien)
                   {
-                        if (x.EndsWith(".rdm"))
+                        if (pfad.EndsWith(".rdm"))
                         {
-                              String dateiname=x.Substring(0,x.LastIndexOf(".rdm"));
+                              String dateiname=pfad.Substring(0,pfad.LastIndexOf(".rdm"));
                               dateiname = dateiname.Substring(dateiname.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                               karte.Items.Add(dateiname);
                         }
@@ -189,11 +189,11 @@ namespace RTRSP2.Formulare
         }
         private void lade_karten()
         {
-            Ordner pfad = Hauptformular.Dateisystem.gehe_zu_pfad("/Karten");
+            Ordner ordner = Hauptformular.Dateisystem.gehe_zu_pfad("/Karten");
             List<String> dateien = new List<string>();
-            foreach (Datei x in pfad.Dateien.Values)
+            foreach (Datei datei in ordner.Dateien.Values)
             {
-                  dateien.Add(x.Name);
+                  dateien.Add(datei.Name);
             }
             karte.Items.AddRange(dateien.ToArray());
         }
