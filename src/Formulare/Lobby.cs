@@ -319,10 +319,10 @@ namespace RTRSP2.Formulare
                 }
                 string[] split = s.Split(',');
                 
-                string spieltyp = split[1];
-                if (spieltyp != "K" && spieltyp != "H")
-                    spieltyp = "N";
-                Spielerliste.spieler_anlegen(split[0], new Spielertyp(spieltyp), split[2],bool.Parse(split[3]),int.Parse(split[4]));
+                string typkürzel = split[1];
+                if (typkürzel != "K" && typkürzel != "H")
+                    typkürzel = "N";
+                Spielerliste.spieler_anlegen(split[0], new Spielertyp(typkürzel), split[2],bool.Parse(split[3]),int.Parse(split[4]));
             }
 
             Spielerliste.hole_spieler(Eigene_informationen.Spielerid).Typ = Spielertyp.Lokaler_spieler;
@@ -378,8 +378,7 @@ namespace RTRSP2.Formulare
                 
             }
 
-            string test = su.lese_string_unicode();
-            Console.WriteLine(test);
+            Console.WriteLine(su.lese_string_unicode());
 
         }
 
@@ -425,8 +424,7 @@ namespace RTRSP2.Formulare
             MemoryStream m = new MemoryStream();
             StreamUtil su = new StreamUtil(m);
 
-            int anzahl = anzahl_objekteigenschaften();
-            su.schreibe_int32(anzahl);
+            su.schreibe_int32(anzahl_objekteigenschaften());
 
 
             schreibe_objekteigenschaften(su);
@@ -524,8 +522,7 @@ namespace RTRSP2.Formulare
 
             Hauptformular.unterformular_anzeigen(Hauptformular.Spielformular);
 
-            int spielerid = Eigene_informationen.Spielerid;
-            spiel.Spiellogik.Aktueller_spieler = spiel.Spiellogik.Spielerliste[spielerid];
+            spiel.Spiellogik.Aktueller_spieler = spiel.Spiellogik.Spielerliste[Eigene_informationen.Spielerid];
 
             Hauptformular.Spielformular.initialisieren();
 
@@ -535,13 +532,13 @@ namespace RTRSP2.Formulare
 
         public void sende_mitspielerliste()
         {
-            string spielerliste = "sende_mitspielerliste";
+            string nachricht = "sende_mitspielerliste";
 
             foreach (Spielerinformationen spielerinformationen in Spielerliste)
             {
                 if (spielerinformationen != null)
                 {
-                    spielerliste += " " + spielerinformationen.Name +
+                    nachricht += " " + spielerinformationen.Name +
                         "," + spielerinformationen.Typ.nach_kürzel() +
                         "," + spielerinformationen.Karte + 
                         "," + spielerinformationen.Ist_bereit.ToString() +
@@ -551,10 +548,10 @@ namespace RTRSP2.Formulare
                 }
                 else
                 {
-                    spielerliste += " -";
+                    nachricht += " -";
                 }
             }
-            Netzwerk.sende_nachricht(spielerliste);
+            Netzwerk.sende_nachricht(nachricht);
         }
 
 
