@@ -176,13 +176,13 @@ namespace RTRSP2
 
         public void neuzeichnen()
         {
-            System.Drawing.Point[] fenster_zeichnen_unten_rechts = new System.Drawing.Point[4];
+            System.Drawing.Point[] eckfelder = new System.Drawing.Point[4];
             for (int i = 0; i < 4; i++)
             {
-                fenster_zeichnen_unten_rechts[i] = eckpunkt(i + 1).abrunden().toPoint();
+                eckfelder[i] = eckpunkt(i + 1).abrunden().toPoint();
             }
-            System.Drawing.Point obere_ecke = new System.Drawing.Point(fenster_zeichnen_unten_rechts[0].X, fenster_zeichnen_unten_rechts[1].Y);
-            System.Drawing.Point untere_ecke = new System.Drawing.Point(fenster_zeichnen_unten_rechts[2].X + 1, fenster_zeichnen_unten_rechts[3].Y + 1);
+            System.Drawing.Point obere_ecke = new System.Drawing.Point(eckfelder[0].X, eckfelder[1].Y);
+            System.Drawing.Point untere_ecke = new System.Drawing.Point(eckfelder[2].X + 1, eckfelder[3].Y + 1);
 
             if (obere_ecke.X < 0) obere_ecke.X = 0;
             if (obere_ecke.Y < 0) obere_ecke.Y = 0;
@@ -210,9 +210,7 @@ namespace RTRSP2
                     for (int y = obere_ecke.Y; y < untere_ecke.Y; y++)
                     {
                         Feld f = Spiel.Aktuelle_karte.Felder[x][y];
-                        int bildnr = f.Landschaftsbild;
-                        int Variationsnr = f.Landschaftsvariation;
-                        Bitmap bmp = Spiel.Grafikliste.grafik_holen("Landschaften",bildnr, Variationsnr);
+                        Bitmap bmp = Spiel.Grafikliste.grafik_holen("Landschaften",f.Landschaftsbild, f.Landschaftsvariation);
                         schleife.setze(yschleife);
                         if (bmp != null)
                         {
@@ -257,7 +255,7 @@ namespace RTRSP2
                         rueckw = new Vector(Feld_größe, Feld_größe + ko.Größe * Feld_größe - bbreit);
                         fensterzeichnen = globaler_pixel + rueckw;
                         int laenge = (int)Math.Floor(Math.Sqrt(Math.Pow(ko.Größe * Feld_größe, 2) + Math.Pow(ko.Größe * Feld_größe / 2, 2))) - bbreit;
-                        zeichne_stabilität(fensterzeichnen.toPoint(), laenge, ko.Größe + 1, (float)ko.Stabilität / (float)ko.Maximal_Stabilität);
+                        zeichne_stabilität(fensterzeichnen.toPoint(), laenge, ko.Größe + 1, (float)ko.Stabilität / ko.Maximal_Stabilität);
                     }
 
                 }
@@ -266,10 +264,10 @@ namespace RTRSP2
                 
                 foreach (Kartenobjekt ko in Spiel.Aktuelle_karte.Objektliste.Values)
                 {
-                    foreach (Überlagerung x in ko.Darstellung.Überlagerungen(this))
+                    foreach (Überlagerung u in ko.Darstellung.Überlagerungen(this))
                     {
-                        Bitmap bmp = Spiel.Grafikliste.überlagerungsgrafik_holen(x.Name, x.Bild);
-                        Vector pos_gebäude = x.Position;
+                        Bitmap bmp = Spiel.Grafikliste.überlagerungsgrafik_holen(u.Name, u.Bild);
+                        Vector pos_gebäude = u.Position;
                         Vector pos_fenster = feld_nach_fensterpixel(ko.Position);
                         Vector pos_gesamt = pos_gebäude + pos_fenster;
                         if (bmp != null)
@@ -375,8 +373,7 @@ namespace RTRSP2
         public Vector feld_nach_fensterpixel(System.Drawing.Point feld)
         {
             Vector fpos = new Vector(blickpunkt); 
-            Vector spos = feld_nach_globale_pixel(feld) + fpos;
-            return spos;
+            return feld_nach_globale_pixel(feld) + fpos;
         }
         /// <summary>
         /// Zeichnet Bilder der Größe Feldgröße×Feldgröße auf einem Feld
@@ -404,8 +401,7 @@ namespace RTRSP2
                 katpos += zusatz;
             }
 
-            System.Drawing.Point sonakatpos = katpos.toPoint();
-            zeichne_bitmap(bmp, sonakatpos);
+            zeichne_bitmap(bmp, katpos.toPoint());
         }
 
         protected virtual void zeichne_bitmap(System.Drawing.Bitmap bmp, System.Drawing.Point pos)
@@ -428,16 +424,12 @@ namespace RTRSP2
             Vector pixel = globaler_pixel - blick;
 
 
-            Vector feld = new Vector(erster_linear_koeffizient(pixel, Feld_größe), zweiter_linear_koeffizient(pixel, Feld_größe));
-
-
-            return feld;
+            return new Vector(erster_linear_koeffizient(pixel, Feld_größe), zweiter_linear_koeffizient(pixel, Feld_größe));
         }
 
         public Vector globaler_pixel_zu_feld(Vector pixel)
         {
-            Vector feld = new Vector(erster_linear_koeffizient(pixel, Feld_größe), zweiter_linear_koeffizient(pixel, Feld_größe));
-            return feld;
+            return new Vector(erster_linear_koeffizient(pixel, Feld_größe), zweiter_linear_koeffizient(pixel, Feld_größe));
         }
 
         protected override void OnMouseClick(MouseEventArgs e)
@@ -494,9 +486,9 @@ namespace RTRSP2
                 Vector blick = new Vector(blickpunkt);
 
                 Vector pixelzahl = value.X * fx + value.Y * fy;
-                Vector hop = new Vector((Width - 1) / 2, (Height - 1) / 2);
+                Vector fenstermitte = new Vector((Width - 1) / 2, (Height - 1) / 2);
 
-                blickpunkt = (hop - (pixelzahl)).toPoint();
+                blickpunkt = (fenstermitte - (pixelzahl)).toPoint();
                 if (onVerschieben != null)
                 {
                     onVerschieben(this, new EventArgs());
@@ -592,8 +584,8 @@ namespace RTRSP2
             Angriffsobjekt ang = Spiel.Spiellogik.Aktueller_spieler.Angriffsobjektliste[Spiel.Spiellogik.Aktueller_spieler.Angriffsobjektliste.Count - 1];
             if(ang is Rakete)
             {
-                System.Drawing.Point nachziel = feld_nach_globale_pixel(ang.Gebäude.Position).toPoint();
-                Überlagerungen.Add(new Überlagerung_Rakete(this, "rakete",0,nachziel));
+                System.Drawing.Point abschussposition = feld_nach_globale_pixel(ang.Gebäude.Position).toPoint();
+                Überlagerungen.Add(new Überlagerung_Rakete(this, "rakete",0,abschussposition));
             }
         }
 
