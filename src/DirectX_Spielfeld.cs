@@ -18,7 +18,7 @@ namespace RTRSP2
         private bool deviceLost = false;
         Microsoft.DirectX.Direct3D.Font font = null;
         VertexBuffer vertexBuffer = null;
-        Sprite s = null;
+        Sprite sprite = null;
         int weiß = Color.White.ToArgb();
 
         Microsoft.DirectX.Direct3D.Texture stabilitätsbalken;
@@ -56,11 +56,11 @@ namespace RTRSP2
 
                         dxDevice.BeginScene();
 
-                        s.Begin(SpriteFlags.None);
+                        sprite.Begin(SpriteFlags.None);
 
                         neuzeichnen();
 
-                        s.End();
+                        sprite.End();
 
                         dxDevice.EndScene();
                         dxDevice.Present();
@@ -71,9 +71,9 @@ namespace RTRSP2
                     }
                     catch (InvalidCallException icx)
                     {
-                        int test;
-                        dxDevice.CheckCooperativeLevel(out test);
-                        MessageBox.Show(((ResultCode)test).ToString());
+                        int ergebnis;
+                        dxDevice.CheckCooperativeLevel(out ergebnis);
+                        MessageBox.Show(((ResultCode)ergebnis).ToString());
                         // Das neue Gerät bekommt dieselbe Einrichtung wie das erste, die Texturen werden neu erzeugt
                         dxDevice.Dispose();
                         InitialisiereD3D();
@@ -104,8 +104,8 @@ namespace RTRSP2
             {
                 Texture tex = texturen[bmp];
 
-                Matrix o = new Matrix();
-                o.Translate(-bmp.Width / 2, -bmp.Height / 2, 0);
+                Matrix zentrieren = new Matrix();
+                zentrieren.Translate(-bmp.Width / 2, -bmp.Height / 2, 0);
 
 
                 Matrix drehen = new Matrix();
@@ -114,8 +114,8 @@ namespace RTRSP2
                 Matrix transMatrix = new Matrix();
                 transMatrix.Translate(pos.X + bmp.Width / 2, pos.Y + bmp.Height / 2, 1f);
 
-                s.Transform = o * drehen * transMatrix;
-                s.Draw(tex, new Vector3(), new Vector3(0, 0, 0),
+                sprite.Transform = zentrieren * drehen * transMatrix;
+                sprite.Draw(tex, new Vector3(), new Vector3(0, 0, 0),
                     System.Drawing.Color.FromArgb(255, 255, 255, 255).ToArgb());
             }
         }
@@ -131,14 +131,14 @@ namespace RTRSP2
             Matrix verschieben = new Matrix();
             verschieben.Translate(position.X + 0.5f, position.Y, 1f);
 
-            s.Transform = größe * drehen * verschieben;
-            s.Draw(stabilitätsbalken, new Vector3(), new Vector3(0, 0, 0), Color.FromArgb(180, 0, 0, 0).ToArgb());
+            sprite.Transform = größe * drehen * verschieben;
+            sprite.Draw(stabilitätsbalken, new Vector3(), new Vector3(0, 0, 0), Color.FromArgb(180, 0, 0, 0).ToArgb());
 
             größe = new Matrix();
             größe.Scale(stabilität * breite, höhe, 1f);
             
-            s.Transform =  größe * drehen * verschieben;
-            s.Draw(stabilitätsbalken, new Vector3(), new Vector3(0, 0, 0), Color.FromArgb(180, 255, 255, 255).ToArgb());
+            sprite.Transform =  größe * drehen * verschieben;
+            sprite.Draw(stabilitätsbalken, new Vector3(), new Vector3(0, 0, 0), Color.FromArgb(180, 255, 255, 255).ToArgb());
 
      
             
@@ -151,10 +151,10 @@ namespace RTRSP2
 
         private void Device_zurücksetzen()
         {
-            int test;
-            dxDevice.CheckCooperativeLevel(out test);
+            int ergebnis;
+            dxDevice.CheckCooperativeLevel(out ergebnis);
 
-            if (test == -2005530519)
+            if (ergebnis == -2005530519)
             {
                 Thread.Sleep(1000);
                 try
@@ -179,7 +179,7 @@ namespace RTRSP2
                     deviceLost = true;
                 }
             }
-            else if (test == 0)
+            else if (ergebnis == 0)
                 deviceLost = false;
         }
 
@@ -222,9 +222,9 @@ namespace RTRSP2
 
             SetupD3D();
 
-            System.Drawing.Font fo = new System.Drawing.Font("Arial", 10, System.Drawing.FontStyle.Bold);
+            System.Drawing.Font schrift = new System.Drawing.Font("Arial", 10, System.Drawing.FontStyle.Bold);
 
-            font = new Microsoft.DirectX.Direct3D.Font(dxDevice, fo);
+            font = new Microsoft.DirectX.Direct3D.Font(dxDevice, schrift);
 
             
             vertexBuffer = new
@@ -241,20 +241,20 @@ namespace RTRSP2
 
 
             // Erstellt einen Sprite
-            s = new Sprite(dxDevice);
+            sprite = new Sprite(dxDevice);
 
             Bitmap gefüllt = new Bitmap(1, 1);
             System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(gefüllt);
             g.Clear(Color.FromArgb(181, 230, 29));
             g.Dispose();
 
-            MemoryStream ms1 = new MemoryStream();
-            gefüllt.Save(ms1, System.Drawing.Imaging.ImageFormat.Bmp);
+            MemoryStream speicher = new MemoryStream();
+            gefüllt.Save(speicher, System.Drawing.Imaging.ImageFormat.Bmp);
             gefüllt.Dispose();
-            ms1.Position = 0;
+            speicher.Position = 0;
 
-            stabilitätsbalken = TextureLoader.FromStream(dxDevice, ms1);
-            ms1.Dispose();
+            stabilitätsbalken = TextureLoader.FromStream(dxDevice, speicher);
+            speicher.Dispose();
 
             return true;
         }
@@ -296,14 +296,14 @@ namespace RTRSP2
 
         public void Grafikliste_Bild_laden(object sender, Grafikliste.Bildladen_ereignis_args e)
         {
-            MemoryStream ms1 = new MemoryStream();
-            e.Bitmap.Save(ms1, System.Drawing.Imaging.ImageFormat.Png);
-            ms1.Position = 0;
+            MemoryStream speicher = new MemoryStream();
+            e.Bitmap.Save(speicher, System.Drawing.Imaging.ImageFormat.Png);
+            speicher.Position = 0;
 
             if (!texturen.ContainsKey(e.Bitmap))
-                texturen.Add(e.Bitmap, TextureLoader.FromStream(dxDevice, ms1, e.Bitmap.Width,
+                texturen.Add(e.Bitmap, TextureLoader.FromStream(dxDevice, speicher, e.Bitmap.Width,
                     e.Bitmap.Height, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, 0));
-            ms1.Dispose();
+            speicher.Dispose();
         }
 
 
