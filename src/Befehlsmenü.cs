@@ -59,14 +59,14 @@ namespace RTRSP2
             }
             
         };
-        EventHandler<Befehl_args> ax;
+        EventHandler<Befehl_args> befehl_ausgeführt;
         /// <summary>
         /// wird geworfen, wenn ein Befehl aktiviert wurde
         /// </summary>
         public event EventHandler<Befehl_args> Befehl_ausgeführt
         {
-            add { ax += value; }
-            remove { ax -= value; }
+            add { befehl_ausgeführt += value; }
+            remove { befehl_ausgeführt -= value; }
         }
 
         public Befehlsmenü()
@@ -113,9 +113,9 @@ namespace RTRSP2
                 {
                     befehle[nr].ausführen(feld);
 
-                    if (ax != null)
+                    if (befehl_ausgeführt != null)
                     {
-                        ax(this, new Befehlsmenü.Befehl_args(feld, befehle[nr]));
+                        befehl_ausgeführt(this, new Befehlsmenü.Befehl_args(feld, befehle[nr]));
                     }
                 }
             }
@@ -141,8 +141,7 @@ namespace RTRSP2
             {
                 if (verschieben)
                 {
-                    int y = e.Y - maus_position.toPoint().Y;
-                    verschiebung.Y += y;
+                    verschiebung.Y += e.Y - maus_position.toPoint().Y;
                     if (verschiebung.Y < (größe.Y * anzahl_kästchen.Y - Height) * -1)
                     {
                         verschiebung.Y = (größe.Y * anzahl_kästchen.Y - Height) * -1;
