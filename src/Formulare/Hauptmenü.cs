@@ -108,13 +108,13 @@ namespace RTRSP2.Formulare {
         }
 
         private void button6_Click(object sender, EventArgs e) {
-            Lobby.Spielerliste.spieler_anlegen("Lokaler_Spieler", Spielertyp.Lokaler_spieler, Eigene_Informationen.standard_karte, true, 1400);
+            Lobby.Spielerliste.spieler_anlegen("Lokaler_Spieler", Spielertyp.Lokaler_spieler, Eigene_Informationen.standard_karte, true, Spielerinformationen.standard_quarz);
             Lobby.sende_mitspielerliste();
             menü_aktivieren();
         }
 
         private void computerspieler_Click(object sender, EventArgs e) {
-            Lobby.Spielerliste.spieler_anlegen("Computerspieler", Spielertyp.Künstliche_intelligenz, Eigene_Informationen.standard_karte, true, 1400);
+            Lobby.Spielerliste.spieler_anlegen("Computerspieler", Spielertyp.Künstliche_intelligenz, Eigene_Informationen.standard_karte, true, Spielerinformationen.standard_quarz);
             Lobby.sende_mitspielerliste();
             menü_aktivieren();
         }
@@ -127,7 +127,7 @@ namespace RTRSP2.Formulare {
         }
 
         void eigenen_spieler_anlegen() {
-            Lobby.Spielerliste.spieler_anlegen(Eigene_Informationen.standard_name, Spielertyp.Lokaler_spieler, Eigene_Informationen.standard_karte, true, 1400);
+            Lobby.Spielerliste.spieler_anlegen(Eigene_Informationen.standard_name, Spielertyp.Lokaler_spieler, Eigene_Informationen.standard_karte, true, Spielerinformationen.standard_quarz);
         }
 
         private void button5_Click(object sender, EventArgs e) {
