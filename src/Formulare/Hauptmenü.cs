@@ -86,13 +86,13 @@ namespace RTRSP2.Formulare {
 
         public override void netzwerkbefehle_registrieren() {
             base.netzwerkbefehle_registrieren();
-            Lobby.Eigene_informationen.informationen_geändert += new EventHandler(Eingene_informationen_informationen_geändert);
+            Lobby.Eigene_informationen.informationen_geändert += new EventHandler(Eigene_informationen_informationen_geändert);
             Lobby.Hauptformular = Hauptformular;
             Lobby.Netzwerk = Hauptformular.Spiel.Netzwerk;
             Lobby.netzwerkbefehle_registrieren();
         }
 
-        void Eingene_informationen_informationen_geändert(Object sender, EventArgs e) {
+        void Eigene_informationen_informationen_geändert(Object sender, EventArgs e) {
             menü_aktivieren();
         }
 
@@ -130,12 +130,12 @@ namespace RTRSP2.Formulare {
             Lobby.Spielerliste.spieler_anlegen(Eigene_Informationen.standard_name, Spielertyp.Lokaler_spieler, Eigene_Informationen.standard_karte, true, Spielerinformationen.standard_quarz);
         }
 
-        private void button5_Click(object sender, EventArgs e) {
+        private void Netzwerk_beitreten_Click(object sender, EventArgs e) {
             unterformular_anzeigen(Netzwerkbeitreten);
             menü_aktivieren();
         }
 
-        private void button3_Click(object sender, EventArgs e) {
+        private void chat_öffnen_Click(object sender, EventArgs e) {
             unterformular_anzeigen(chat);
         }
 
@@ -285,7 +285,7 @@ namespace RTRSP2.Formulare {
             this.Netzwerk_beitreten.TabIndex = 4;
             this.Netzwerk_beitreten.Text = "Netzwerk beitreten";
             this.Netzwerk_beitreten.UseVisualStyleBackColor = true;
-            this.Netzwerk_beitreten.Click += new System.EventHandler(this.button5_Click);
+            this.Netzwerk_beitreten.Click += new System.EventHandler(this.Netzwerk_beitreten_Click);
             // 
             // flowLayoutPanel1
             // 
@@ -358,7 +358,7 @@ namespace RTRSP2.Formulare {
             this.chat_öffnen.TabIndex = 7;
             this.chat_öffnen.Text = "Chat";
             this.chat_öffnen.UseVisualStyleBackColor = true;
-            this.chat_öffnen.Click += new System.EventHandler(this.button3_Click);
+            this.chat_öffnen.Click += new System.EventHandler(this.chat_öffnen_Click);
             // 
             // spiel_starten
             // 
