@@ -213,7 +213,7 @@ namespace RTRSP2.Formulare
             this.gras.Name = "gras";
             this.gras.Size = new System.Drawing.Size(36, 36);
             this.gras.Text = "Gras";
-            this.gras.Click += new System.EventHandler(this.toolStripButton2_Click);
+            this.gras.Click += new System.EventHandler(this.gras_Click);
             // 
             // wasser
             // 
@@ -223,7 +223,7 @@ namespace RTRSP2.Formulare
             this.wasser.Name = "wasser";
             this.wasser.Size = new System.Drawing.Size(36, 36);
             this.wasser.Text = "Wasser";
-            this.wasser.Click += new System.EventHandler(this.toolStripButton3_Click);
+            this.wasser.Click += new System.EventHandler(this.wasser_Click);
             // 
             // gebirge
             // 
@@ -233,7 +233,7 @@ namespace RTRSP2.Formulare
             this.gebirge.Name = "gebirge";
             this.gebirge.Size = new System.Drawing.Size(36, 36);
             this.gebirge.Text = "Gebirge";
-            this.gebirge.Click += new System.EventHandler(this.toolStripButton4_Click);
+            this.gebirge.Click += new System.EventHandler(this.gebirge_Click);
             // 
             // matsch
             // 
@@ -243,7 +243,7 @@ namespace RTRSP2.Formulare
             this.matsch.Name = "matsch";
             this.matsch.Size = new System.Drawing.Size(36, 36);
             this.matsch.Text = "Matsch";
-            this.matsch.Click += new System.EventHandler(this.toolStripButton5_Click);
+            this.matsch.Click += new System.EventHandler(this.matsch_Click);
             // 
             // toolStripButton2
             // 

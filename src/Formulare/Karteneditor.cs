@@ -93,22 +93,22 @@ namespace RTRSP2.Formulare
             aktualisier_knöpfe_der_objekte();
         }
 
-        private void toolStripButton2_Click(object sender, EventArgs e)
+        private void gras_Click(object sender, EventArgs e)
         {
             Typ = Landschaftstyp.gras;
         }
 
-        private void toolStripButton3_Click(object sender, EventArgs e)
+        private void wasser_Click(object sender, EventArgs e)
         {
             Typ = Landschaftstyp.wasser;
         }
 
-        private void toolStripButton4_Click(object sender, EventArgs e)
+        private void gebirge_Click(object sender, EventArgs e)
         {
             Typ = Landschaftstyp.gebirge;
         }
 
-        private void toolStripButton5_Click(object sender, EventArgs e)
+        private void matsch_Click(object sender, EventArgs e)
         {
             Typ = Landschaftstyp.matsch;
         }
