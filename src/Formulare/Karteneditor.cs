@@ -90,7 +90,7 @@ namespace RTRSP2.Formulare
             wasser.Checked = typ == Landschaftstyp.wasser;
             matsch.Checked = typ == Landschaftstyp.matsch;
             gebirge.Checked = typ == Landschaftstyp.gebirge;
-            aktualisier_knöpfe_der_objekte();
+            aktualisiere_knöpfe_der_objekte();
         }
 
         private void gras_Click(object sender, EventArgs e)
@@ -161,7 +161,7 @@ namespace RTRSP2.Formulare
             }
         }
 
-        private void Karte_ändern(System.Drawing.Point e)
+        private void Karte_ändern(System.Drawing.Point feld)
         {
             if (typ == Landschaftstyp.objekt)
             {
@@ -172,20 +172,20 @@ namespace RTRSP2.Formulare
                     {
                         for (int x = -p / 2; x <= p / 2; x++)
                         {
-                            if (objekt.kann_gebaut_werden(this.Spiel.Spiellogik.Aktueller_spieler, new System.Drawing.Point(e.X + x, e.Y + y)))
+                            if (objekt.kann_gebaut_werden(this.Spiel.Spiellogik.Aktueller_spieler, new System.Drawing.Point(feld.X + x, feld.Y + y)))
                             {
                                 Kartenobjekt k = (Kartenobjekt)objekt.erzeugen();
-                                k.Position = new System.Drawing.Point(e.X + x, e.Y + y);
+                                k.Position = new System.Drawing.Point(feld.X + x, feld.Y + y);
                                 this.Spiel.Aktuelle_karte.objekt_eintragen(k);
                             }
                         }
                     }
                 }
                 else
-                    if (objekt.kann_gebaut_werden(this.Spiel.Spiellogik.Aktueller_spieler, e))
+                    if (objekt.kann_gebaut_werden(this.Spiel.Spiellogik.Aktueller_spieler, feld))
                     {
                         Kartenobjekt k = (Kartenobjekt)objekt.erzeugen();
-                        k.Position = e;
+                        k.Position = feld;
                         this.Spiel.Aktuelle_karte.objekt_eintragen(k);
                     }
             }
@@ -197,16 +197,16 @@ namespace RTRSP2.Formulare
                     {
                         for (int x = -p; x <= p; x++)
                         {
-                            if (this.Spiel.Aktuelle_karte.hole_feld(new System.Drawing.Point(e.X + x, e.Y + y)) != null && this.Spiel.Aktuelle_karte.hole_feld(new System.Drawing.Point(e.X + x, e.Y + y)).Objekt != null)
+                            if (this.Spiel.Aktuelle_karte.hole_feld(new System.Drawing.Point(feld.X + x, feld.Y + y)) != null && this.Spiel.Aktuelle_karte.hole_feld(new System.Drawing.Point(feld.X + x, feld.Y + y)).Objekt != null)
                             {
-                                this.Spiel.Aktuelle_karte.objekt_entfernen(this.Spiel.Aktuelle_karte.hole_feld(new System.Drawing.Point(e.X + x, e.Y + y)).Objekt);
+                                this.Spiel.Aktuelle_karte.objekt_entfernen(this.Spiel.Aktuelle_karte.hole_feld(new System.Drawing.Point(feld.X + x, feld.Y + y)).Objekt);
                             }
                         }
                     }
                 }
                 else
                 {
-                    this.Spiel.Aktuelle_karte.setze_feld(e, landtyp_nach_int(typ), Pinselgröße);
+                    this.Spiel.Aktuelle_karte.setze_feld(feld, landtyp_nach_int(typ), Pinselgröße);
                 }
             bebaubare_felder.Text = this.Spiel.Aktuelle_karte.berechne_bebaubare_felder().ToString();
             editor.Refresh();
@@ -314,7 +314,7 @@ namespace RTRSP2.Formulare
             pinsel5.Checked = Pinselgröße == 5;
         }
 
-        private void aktualisier_knöpfe_der_objekte()
+        private void aktualisiere_knöpfe_der_objekte()
         {
             foreach (ToolStripButton tb in gebäude)
             {
