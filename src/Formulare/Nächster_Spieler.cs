@@ -47,8 +47,7 @@ namespace RTRSP2.Formulare
             if (this.InvokeRequired)
             {
                 // von diesem Thread aufgerufen
-                cb_aktiviere_ok_knopf Schablone = new cb_aktiviere_ok_knopf(aktiviere_ok_knopf);               
-                this.Invoke(Schablone);
+                this.Invoke(new cb_aktiviere_ok_knopf(aktiviere_ok_knopf));
             }
             else
             {
