@@ -86,13 +86,13 @@ namespace RTRSP2.Formulare {
 
         public override void netzwerkbefehle_registrieren() {
             base.netzwerkbefehle_registrieren();
-            Lobby.Eigene_informationen.informationen_geändert += new EventHandler(Eigene_informationen_informationen_geändert);
+            Lobby.Eigene_informationen.informationen_geändert += new EventHandler(Eingene_informationen_informationen_geändert);
             Lobby.Hauptformular = Hauptformular;
             Lobby.Netzwerk = Hauptformular.Spiel.Netzwerk;
             Lobby.netzwerkbefehle_registrieren();
         }
 
-        void Eigene_informationen_informationen_geändert(Object sender, EventArgs e) {
+        void Eingene_informationen_informationen_geändert(Object sender, EventArgs e) {
             menü_aktivieren();
         }
 

@@ -90,7 +90,7 @@ namespace RTRSP2.Formulare
             wasser.Checked = typ == Landschaftstyp.wasser;
             matsch.Checked = typ == Landschaftstyp.matsch;
             gebirge.Checked = typ == Landschaftstyp.gebirge;
-            aktualisiere_knöpfe_der_objekte();
+            aktualisier_knöpfe_der_objekte();
         }
 
         private void gras_Click(object sender, EventArgs e)
@@ -314,7 +314,7 @@ namespace RTRSP2.Formulare
             pinsel5.Checked = Pinselgröße == 5;
         }
 
-        private void aktualisiere_knöpfe_der_objekte()
+        private void aktualisier_knöpfe_der_objekte()
         {
             foreach (ToolStripButton tb in gebäude)
             {
