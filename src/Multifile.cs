@@ -144,23 +144,23 @@ namespace Multifiles
         /// </summary>
         private void lese_fat()
         {
-            OrdnerData tmp = this.lese_ordner();
-            tmp.vater = -1;
+            OrdnerData data = this.lese_ordner();
+            data.vater = -1;
 
-            this.Ordner.Add((int)tmp.id,new Ordner(tmp));
+            this.Ordner.Add(data.id,new Ordner(data));
             int anzahl = (int)(fat.Length / 135);
             for(int i=0; i< anzahl;i++ )
             {
-                tmp=this.lese_ordner();
-                if (tmp.id != 0)
+                data=this.lese_ordner();
+                if (data.id != 0)
                 {
 
-                    this.Ordner.Add((int)tmp.id, new Ordner(tmp));
+                    this.Ordner.Add(data.id, new Ordner(data));
                 }
             }
             foreach (Ordner o in ordner.Values)
             {
-                this.verknüpfe_ordner((int)o.Data.id);
+                this.verknüpfe_ordner(o.Data.id);
             }
 
             erzeuge_unterordner(Ordner[0]);
@@ -177,9 +177,9 @@ namespace Multifiles
             }
         }
 
-        private void verknüpfe_ordner(int i)
+        private void verknüpfe_ordner(int id)
         {
-            Ordner ordner = this.Ordner[i];
+            Ordner ordner = this.Ordner[id];
             if(ordner.Data.asub == 0)
             {ordner.navigieren.Unten = null;
 
@@ -227,20 +227,20 @@ namespace Multifiles
             return data;
         }
 
-        private string lese_dattext(int l)
+        private string lese_dattext(int länge)
         {
             byte size = lese_byte();
 
 
             byte[] buff = new byte[30];
-            fat.Read(buff, (int)0, (int)l);
+            fat.Read(buff, 0, länge);
 
-            char[] a = new char[30];
+            char[] zeichen = new char[30];
             int i;
 
             for (i = 0; i < 30; i++)
-                a[i] = (char)buff[i];
-            string str = new string(a);
+                zeichen[i] = (char)buff[i];
+            string str = new string(zeichen);
             str = str.Substring(0, size);
 
             return str;
@@ -249,24 +249,22 @@ namespace Multifiles
         private long lese_int64()
         {
             byte[] buff = new byte[8];
-            fat.Read(buff, (int)0, 8);
+            fat.Read(buff, 0, 8);
 
             long[] x = new long[1];
             Buffer.BlockCopy(buff, 0, x, 0, 8);
-            long ret = x[0];
-            return ret;
+            return x[0];
         }
 
 
         private int lese_int32()
         {
             byte[] buff = new byte[4];
-            fat.Read(buff, (int)0, 4);
+            fat.Read(buff, 0, 4);
 
             int[] x = new int[1];
             Buffer.BlockCopy(buff, 0, x, 0, 4);
-            int ret  = x[0];
-            return ret;
+            return x[0];
         }
 
        
@@ -275,23 +273,21 @@ namespace Multifiles
         private short lese_int16()
         {
             byte[] buff = new byte[2];
-            fat.Read(buff, (int)0, 2);
+            fat.Read(buff, 0, 2);
 
             short[] x = new short[1];
             Buffer.BlockCopy(buff,0,x,0,2);
-            short ret  = x[0];
-            return ret;
+            return x[0];
         }
 
         private byte lese_byte()
         {
             byte[] buff = new byte[1];
-            fat.Read(buff, (int)0, 1);
+            fat.Read(buff, 0, 1);
 
             byte[] x = new byte[1];
             Buffer.BlockCopy(buff, 0, x, 0, 1);
-            byte ret = x[0];
-            return ret;
+            return x[0];
         }
 
 
@@ -333,20 +329,20 @@ namespace Multifiles
         public MemoryStream lese_stream(string pfad)
         {
             
-            Ordner order = this.gehe_zu_pfad(pfad);
+            Ordner ordner = this.gehe_zu_pfad(pfad);
             
             if (Offen)
-                if (order != null)
-                    if (order.Data.adata != 0 && order.Data.edata != 0)
-                        if (order.Data.edata - order.Data.adata > 0)
+                if (ordner != null)
+                    if (ordner.Data.adata != 0 && ordner.Data.edata != 0)
+                        if (ordner.Data.edata - ordner.Data.adata > 0)
                         {
-                            MemoryStream obj = new MemoryStream();
-                            int length = (int)(order.Data.edata - order.Data.adata);
+                            MemoryStream stream = new MemoryStream();
+                            int length = (int)(ordner.Data.edata - ordner.Data.adata);
                             byte[] buff = new byte[length];
-                            dat.Seek(order.Data.adata, SeekOrigin.Begin);
+                            dat.Seek(ordner.Data.adata, SeekOrigin.Begin);
                             dat.Read(buff, 0, length);
-                            obj.Write(buff, 0, length);
-                            return obj;
+                            stream.Write(buff, 0, length);
+                            return stream;
                         }
             return null;
         }
@@ -362,12 +358,12 @@ namespace Multifiles
         {
             if (Offen)
             {
-                MemoryStream obj = this.lese_stream(pfad);
-                if (obj != null)
+                MemoryStream stream = this.lese_stream(pfad);
+                if (stream != null)
                 {
                     List<string> text = new List<string>();
 
-                    StreamReader read = new StreamReader(obj);
+                    StreamReader read = new StreamReader(stream);
                     read.BaseStream.Seek(0, SeekOrigin.Begin);
                     while(!read.EndOfStream)
                     {
@@ -388,10 +384,10 @@ namespace Multifiles
         {
             if (Offen)
             {
-                List<string> obj = this.lese_textdatei(pfad);
-                if (obj != null)
+                List<string> zeilen = this.lese_textdatei(pfad);
+                if (zeilen != null)
                 {
-                    return obj[0];
+                    return zeilen[0];
                 }
                     
             }
