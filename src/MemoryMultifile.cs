@@ -103,9 +103,9 @@ namespace RTRSP2
                     d.schreibe_daten();
                 }
             }
-            foreach (Ordner order in o.Unterordner.Values)
+            foreach (Ordner unterordner in o.Unterordner.Values)
             {
-                daten_speichern(order);
+                daten_speichern(unterordner);
             }
         }
 
@@ -117,16 +117,14 @@ namespace RTRSP2
                 {
                     Datei.Close();
                 }
-                FileStream rrr = new FileStream(Dateiname, FileMode.OpenOrCreate, FileAccess.Write, FileShare.None);
-                datei = new StreamUtil(rrr);
+                datei = new StreamUtil(new FileStream(Dateiname, FileMode.OpenOrCreate, FileAccess.Write, FileShare.None));
             }
         }
         public void öffne_datei_zum_lesen()
         {
             if (Datei == null || !Datei.CanRead)
             {
-                FileStream rrr = new FileStream(Dateiname, FileMode.Open, FileAccess.Read, FileShare.Read);
-                datei = new StreamUtil(rrr);
+                datei = new StreamUtil(new FileStream(Dateiname, FileMode.Open, FileAccess.Read, FileShare.Read));
             }
         }
         public string Dateiname
