@@ -296,20 +296,20 @@ namespace RTRSP2
         /// <returns></returns>
         public Ordner gehe_zu_pfad(string pfad)
         {
-            string[] ordner = pfad.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-            Ordner neuerordner = Root;
-            foreach (string p in ordner)
+            string[] ordnernamen = pfad.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            Ordner aktueller_ordner = Root;
+            foreach (string ordnername in ordnernamen)
             {
-                if (neuerordner.Unterordner.Keys.Contains(p.ToUpper()))
+                if (aktueller_ordner.Unterordner.Keys.Contains(ordnername.ToUpper()))
                 {
-                    neuerordner = neuerordner.Unterordner[p.ToUpper()];
+                    aktueller_ordner = aktueller_ordner.Unterordner[ordnername.ToUpper()];
                 }
                 else
                 {
                     return null;
                 }
             }
-            return neuerordner;
+            return aktueller_ordner;
         }
         /// <summary>
         /// Durchsucht die gesamte dateistruktur nach einer Datei anhand eines Pfades.
@@ -352,34 +352,34 @@ namespace RTRSP2
             return false;
         }
 
-        internal void importiere_ordner(string p, Ordner ordner)
+        internal void importiere_ordner(string pfad, Ordner ordner)
         {
             ordner.Mf.Geändert = true;
-            string[] ordners = Directory.GetDirectories(p);
-            foreach (string o in ordners)
+            string[] verzeichnisse = Directory.GetDirectories(pfad);
+            foreach (string verzeichnis in verzeichnisse)
             {
-                if (!(o.Contains(".svn")))
+                if (!(verzeichnis.Contains(".svn")))
                 {
-                    string n = Path.GetFileName(o);
-                    Ordner o1 = ordner.neuer_ordner(n) ?? ordner.Unterordner[n.ToUpper()];
-                    this.importiere_ordner(o, o1);
+                    string name = Path.GetFileName(verzeichnis);
+                    Ordner unterordner = ordner.neuer_ordner(name) ?? ordner.Unterordner[name.ToUpper()];
+                    this.importiere_ordner(verzeichnis, unterordner);
                 }
             }
-            this.dateien_hinzufügen(p, ordner, "png");
-            this.dateien_hinzufügen(p, ordner, "bmp");
+            this.dateien_hinzufügen(pfad, ordner, "png");
+            this.dateien_hinzufügen(pfad, ordner, "bmp");
         }
 
-        private void dateien_hinzufügen(string p, Ordner ordner, string typ)
+        private void dateien_hinzufügen(string pfad, Ordner ordner, string typ)
         {
-            string[] dateien = Directory.GetFiles(p, "*." + typ);
-            foreach (string d in dateien)
+            string[] dateien = Directory.GetFiles(pfad, "*." + typ);
+            foreach (string dateipfad in dateien)
             {
                 Bilddatei b = new Bilddatei();
-                b.Bild = new Bitmap(d);
+                b.Bild = new Bitmap(dateipfad);
                 b.Mf = ordner.Mf;
                 b.Vater = ordner;
                 b.Geändert = true;
-                string name = Path.GetFileName(d);
+                string name = Path.GetFileName(dateipfad);
                 name = name.Remove(name.LastIndexOf('.'));
                 b.Name = name;
                 ordner.neue_datei(b);

@@ -31,15 +31,15 @@ namespace RTRSP2
         /// <returns></returns>
         public int anzahl_unterordner()
         {
-            int ret = 0;
+            int anzahl = 0;
             foreach (Ordner o in Unterordner.Values)
             {
                 if (o.Mf == Mf)
                 {
-                    ret++;
+                    anzahl++;
                 }
             }
-            return ret;
+            return anzahl;
         }
         /// <summary>
         /// berechnet, wieviele Dateien der Ordner wirklich hat
@@ -47,15 +47,15 @@ namespace RTRSP2
         /// <returns></returns>
         public int anzahl_dateien()
         {
-            int ret = 0;
-            foreach (Datei o in Dateien.Values)
+            int anzahl = 0;
+            foreach (Datei d in Dateien.Values)
             {
-                if (o.Mf == Mf)
+                if (d.Mf == Mf)
                 {
-                    ret++;
+                    anzahl++;
                 }
             }
-            return ret;
+            return anzahl;
         }
 
         /// <summary>
@@ -88,11 +88,11 @@ namespace RTRSP2
         {
             Name = u.lese_string_unicode();
             Mf = m;
-            int num = u.lese_int32();
-            for (int i = 0; i < num; i++)
+            int anzahl = u.lese_int32();
+            for (int i = 0; i < anzahl; i++)
             {
-                String k = u.lese_string_unicode();
-                Datei d = Mf.Dateitypen[k].erzeugen();
+                String typ = u.lese_string_unicode();
+                Datei d = Mf.Dateitypen[typ].erzeugen();
                 d.lese_aus_stream(u,version);
                 d.Vater = this;
                 d.Mf = Mf;
@@ -106,8 +106,8 @@ namespace RTRSP2
                 }
                 
             }
-            num = u.lese_int32();
-            for (int j = 0; j < num; j++)
+            anzahl = u.lese_int32();
+            for (int j = 0; j < anzahl; j++)
             {
                 Ordner o = new Ordner();
                 o.lese_aus_stream(u,m,version);
