@@ -21,8 +21,7 @@ namespace RTRSP2
         {
             byte[] b = new byte[1];
             this.stream.Read(b, 0, 1);
-            byte i = b[0];
-            return i;
+            return b[0];
         }
         public Int16 lese_int16()
         {
@@ -30,8 +29,7 @@ namespace RTRSP2
             lese_voll(b, 2);
             Int16[] i = new Int16[1];
             Buffer.BlockCopy(b, 0, i, 0, 2);
-            Int16 int16 = i[0];
-            return int16;
+            return i[0];
         }
         public void schreibe_int16(Int16 i)
         {
@@ -47,8 +45,7 @@ namespace RTRSP2
             lese_voll(b, 4);
             int[] i = new int[1];
             Buffer.BlockCopy(b, 0, i, 0, 4);
-            int int32 = i[0];
-            return int32;
+            return i[0];
         }
         public void schreibe_int32(int i)
         {
@@ -64,8 +61,7 @@ namespace RTRSP2
             lese_voll(b, 8);
             Int64[] i = new Int64[1];
             Buffer.BlockCopy(b, 0, i, 0, 8);
-            Int64 int64 = i[0];
-            return int64;
+            return i[0];
         }
         public void schreibe_int64(Int64 i)
         {
@@ -173,9 +169,9 @@ namespace RTRSP2
 
         #endregion
 
-        public void schreibe_bool(bool Trifft)
+        public void schreibe_bool(bool wert)
         {
-            if (Trifft)
+            if (wert)
             {
                 this.WriteByte(1);
             }
@@ -192,9 +188,9 @@ namespace RTRSP2
 
         public void schreibe_string(string text)
         {
-            Byte[] a = Encoding.ASCII.GetBytes(text);
-            schreibe_int32(a.Length);
-            Write(a, 0, a.Length);
+            Byte[] bytes = Encoding.ASCII.GetBytes(text);
+            schreibe_int32(bytes.Length);
+            Write(bytes, 0, bytes.Length);
         }
 
         public string lese_string()
@@ -203,8 +199,7 @@ namespace RTRSP2
             prüfe_länge(größe);
             Byte[] b = new byte[größe];
             lese_voll(b, größe);
-            string text = Encoding.ASCII.GetString(b);
-            return text;
+            return Encoding.ASCII.GetString(b);
         }
         public string lese_string_gleiche_position()
         {
@@ -216,9 +211,9 @@ namespace RTRSP2
 
         public void schreibe_string_unicode(string text)
         {
-            Byte[] a = Encoding.Unicode.GetBytes(text);
-            schreibe_int32(a.Length);
-            Write(a, 0, a.Length);
+            Byte[] bytes = Encoding.Unicode.GetBytes(text);
+            schreibe_int32(bytes.Length);
+            Write(bytes, 0, bytes.Length);
         }
 
         public string lese_string_unicode()
@@ -227,8 +222,7 @@ namespace RTRSP2
             prüfe_länge(größe);
             Byte[] b = new byte[größe];
             lese_voll(b, größe);
-            string text = Encoding.Unicode.GetString(b);
-            return text;
+            return Encoding.Unicode.GetString(b);
         }
         public string lese_string_unicode_gleiche_position()
         {
@@ -238,33 +232,32 @@ namespace RTRSP2
             return text;
         }
 
-        public void schreibe_point(Point Position)
+        public void schreibe_point(Point punkt)
         {
-            schreibe_int32(Position.X);
-            schreibe_int32(Position.Y);
+            schreibe_int32(punkt.X);
+            schreibe_int32(punkt.Y);
         }
 
         public Point lese_point()
         {
-            Point Position = new Point(lese_int32(), lese_int32());
-            return Position;
+            return new Point(lese_int32(), lese_int32());
         }
-        public void schreibe_strings_unicode(List<string> Strings)
+        public void schreibe_strings_unicode(List<string> strings)
         {
-            schreibe_int32(Strings.Count);
+            schreibe_int32(strings.Count);
 
-            foreach (string i1 in Strings)
+            foreach (string zeile in strings)
             {
-                schreibe_string_unicode(i1);
+                schreibe_string_unicode(zeile);
             }
         }
 
-        public void lese_strings_unicode(List<string> Strings)
+        public void lese_strings_unicode(List<string> strings)
         {
-            Strings.Clear();
-            for (int größe = lese_int32(), j = 0; j < größe; j++)
+            strings.Clear();
+            for (int anzahl = lese_int32(), j = 0; j < anzahl; j++)
             {
-                Strings.Add(lese_string_unicode());
+                strings.Add(lese_string_unicode());
             }
         }
 
